@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class FenceCollision : MonoBehaviour {
+	private void OnCollisionEnter(Collision col) {
+		if (col.transform.tag == "Fence") {
+			if (col.transform.parent != transform.parent) {
+				if (Mathf.Abs(transform.rotation.eulerAngles.y - col.transform.rotation.eulerAngles.y) == 180) {
+					gameObject.SetActive(false);
+					col.gameObject.SetActive(false);
+				}
+			}
+		}
+	}
+}
