@@ -17,9 +17,12 @@ namespace GooglePlayGames
 
 		public void Authenticate(Action<bool> callback)
 		{
-			authenticated = true;
-			Console.WriteLine("Signed in");
-			callback?.Invoke(true);
+			UnityEngine.Engine.services.Add(() =>
+			{
+				authenticated = true;
+				Console.WriteLine("Signed in");
+				callback?.Invoke(true);
+			});
 		}
 	}
 
