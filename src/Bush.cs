@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Bush : Entity {
+	private static int unlocked;
+	private static Number buyCost;
+	public List<GameObject> bushStages = new List<GameObject>();
+
+	public Bush(string name) : base(name, getEntityOrder(), 3) {
+	}
+
+	public static int getEntityOrder() {
+		return 1;
+	}
+
+	public static int getIndex() {
+		return unlocked;
+	}
+
+	public static void setIndex(int index) {
+		unlocked = index;
+	}
+
+	public static Number getBuyCost() {
+		return buyCost;
+	}
+
+	public static void setBuyCost() {
+		buyCost = unlockCost(getEntityOrder(), unlocked);
+	}
+
+	public static List<Entity> getEntityList() {
+		return EntityActivity.bushes.ConvertAll(x => (Entity) x);
+	}
+
+	public int getBushFarmAmount() {
+		return FarmObject.getEntityFarmAmount(this);
+	}
+
+	public override void initializeFarm(FarmObject farm) {
+		base.initializeFarm(farm);
+		showStage(farm, bushStages);
+	}
+}

@@ -1,0 +1,4 @@
+public class UpgradeCentre {
+	public int upgradeIndex, amount;
+	public Number cost;
+}
