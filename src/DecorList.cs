@@ -167,7 +167,8 @@ public class DecorList : MonoBehaviour
 			// Text 2
 			UIActivity.Instance.newCropDialogTitle.text = MainActivity.UppercaseFirst(LanguageActivity.getString("new_decoration"));
 
-			UpgradeList.Instance.setItems(true);
+			if (UpgradeList.Instance != null)
+				UpgradeList.Instance.setItems(true);
 
 			if (BuildList.Instance != null)
 			{

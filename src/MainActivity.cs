@@ -31,7 +31,6 @@ public class MainActivity : MonoBehaviour {
 	public static Decor selectingDecor;
 
 	public static Vector3 deltaCameraPosition;
-	public static Vector2 mainMenuClosed = new Vector2(0f, -2000f);
 	public static string errorString = "Something went wrong";
 
 	public static MainActivity Instance;
@@ -201,8 +200,7 @@ public class MainActivity : MonoBehaviour {
 	public void showDialogsBuilding() {
 		UIActivity.buildingFarm = true;
 		UIActivity.viewingMainMenu = false;
-		UIActivity.Instance.disableBlur();
-		StartCoroutine(UIActivity.moveRectTransform(UIActivity.Instance.mainMenu, mainMenuClosed, UIActivity.mainMenuSpeed, false));
+		StartCoroutine(UIActivity.moveRectTransform(UIActivity.Instance.mainMenu, UIActivity.mainMenuClosed, UIActivity.mainMenuSpeed, false));
 		resetArrowObject();
 	}
 

@@ -16,7 +16,7 @@ public class UIActivity : MonoBehaviour
 	public static Vector2 giftIconShowed = new Vector2(120, -320), giftIconClosed = new Vector2(-240, -320);
 	public static Vector2 giftButtonShowed = new Vector2(160, -470), giftButtonClosed = new Vector2(-360, -470);
 	public static Vector2 moneyDialogShowed = new Vector2(0, -90), moneyDialogClosed = new Vector2(0, 220);
-	public static Vector2 mainMenuShowed = new Vector2(0, 0), mainMenuClosed = new Vector2(0, -1700);
+	public static Vector2 mainMenuShowed = new Vector2(0, 0), mainMenuClosed = new Vector2(0, -2000);
 	public static Vector2 mainMenuButtonShowed = new Vector2(0, 160), mainMenuButtonClosed = new Vector2(0, -320);
 	public static Vector2 newCropMenuShowed = new Vector2(0, 0), newCropMenuClosed = new Vector2(0, -2000);
 	public static Vector2 welcomeBackMenuShowed = new Vector2(0, 0), welcomeBackMenuClosed = new Vector2(0, 2000);
@@ -413,7 +413,10 @@ public class UIActivity : MonoBehaviour
 		BuildList.scrollablePositionY = new float[5];
 		UpgradeList.scrollablePositionY = new float[5];
 		if (BuildList.Instance != null)
+		{
 			BuildList.Instance.entityOrder = 0;
+			BuildList.Instance.setItems();
+		}
 
 		OfflineActivity.Instance.SendMessage("OnApplicationPause", false);
 		TutorialActivity.Instance.startUp();
