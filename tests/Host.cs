@@ -1,25 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
-// A player's device: the example host started as its own process with its own PlayerPrefs file.
+// A player's phone: the example host started as its own process, with its own PlayerPrefs file.
 public sealed class Device : IDisposable
 {
 	public readonly string prefs = Path.Combine(Path.GetTempPath(), "farm-" + Guid.NewGuid().ToString("N") + ".prefs");
+	static readonly string host = Path.Combine(AppContext.BaseDirectory.Replace(Path.DirectorySeparatorChar + "tests" + Path.DirectorySeparatorChar,
+		Path.DirectorySeparatorChar + "example" + Path.DirectorySeparatorChar), "Example.dll");
 
-	// Starts the game, types the commands, quits, and returns what the screen showed.
+	// Starts the game, types the commands, quits and returns all that it printed.
 	public string play(params string[] commands)
 	{
-		string dll = Path.Combine(AppContext.BaseDirectory.Replace(Path.DirectorySeparatorChar + "tests" + Path.DirectorySeparatorChar,
-			Path.DirectorySeparatorChar + "example" + Path.DirectorySeparatorChar), "Example.dll");
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\"")
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + host + "\"")
 		{
 			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
 		};
 		info.Environment["PLAYERPREFS_FILE"] = prefs;
-		info.Environment["UNITY_RANDOM_SEED"] = "7";
+		info.Environment["UNITY_RANDOM_SEED"] = "1";
 		using Process process = Process.Start(info);
 		process.ErrorDataReceived += (s, e) => { };
 		process.BeginErrorReadLine();
@@ -30,14 +31,39 @@ public sealed class Device : IDisposable
 		return output;
 	}
 
-	// The texts of the last `show` in the output, by path.
-	public static Dictionary<string, string> screen(string output)
+	// Each `show` in the output: its lines by path.
+	public static List<Dictionary<string, string>> screens(string output)
 	{
-		string[] shows = output.Split("\n.\n");
-		string last = shows.Length > 1 ? shows[shows.Length - 2] : output;
-		return last.Split('\n').Where(l => l.Contains(": ")).GroupBy(l => l.Substring(0, l.IndexOf(": ")))
-			.ToDictionary(g => g.Key, g => g.Last().Substring(g.Key.Length + 2));
+		List<Dictionary<string, string>> list = new List<Dictionary<string, string>> { new Dictionary<string, string>() };
+		foreach (string line in output.Split('\n'))
+			if (line == ".")
+				list.Add(new Dictionary<string, string>());
+			else if (line.Contains(": "))
+				list[list.Count - 1][line.Substring(0, line.IndexOf(": "))] = line.Substring(line.IndexOf(": ") + 2);
+		list.RemoveAt(list.Count - 1);
+		return list;
 	}
+
+	public static Dictionary<string, string> screen(string output) => screens(output).Last();
+
+	// The saved value of a PlayerPrefs key, or null.
+	public string saved(string key)
+	{
+		string line = File.ReadAllLines(prefs).FirstOrDefault(l => l.Split('\t')[1] == key);
+		return line?.Split('\t')[2];
+	}
+
+	// Changes a saved value, as if the phone had been away (lastoffline) or the save were older.
+	public void save(string key, string value)
+	{
+		List<string> lines = File.Exists(prefs) ? File.ReadAllLines(prefs).Where(l => l.Split('\t')[1] != key).ToList() : new List<string>();
+		string type = value.StartsWith("s:") ? "s" : value.Contains('.') ? "f" : "i";
+		lines.Add(type + "\t" + key + "\t" + (type == "s" ? value.Substring(2) : value));
+		File.WriteAllLines(prefs, lines);
+	}
+
+	// Moves the last save back in time by that many seconds.
+	public void away(int seconds) => save("lastoffline", (double.Parse(saved("lastoffline"), CultureInfo.InvariantCulture) - seconds).ToString("R", CultureInfo.InvariantCulture));
 
 	public void Dispose()
 	{
