@@ -9,15 +9,13 @@ using System.Linq;
 public sealed class Device : IDisposable
 {
 	public readonly string prefs = Path.Combine(Path.GetTempPath(), "farm-" + Guid.NewGuid().ToString("N") + ".prefs");
-	static readonly string host = Path.Combine(AppContext.BaseDirectory.Replace(Path.DirectorySeparatorChar + "tests" + Path.DirectorySeparatorChar,
-		Path.DirectorySeparatorChar + "example" + Path.DirectorySeparatorChar), "Example.dll");
 
 	// Starts the game, types the commands, quits and returns all that it printed.
 	public string play(params string[] commands)
 	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + host + "\"")
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "Example.dll")
 		{
-			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false, WorkingDirectory = AppContext.BaseDirectory
 		};
 		info.Environment["PLAYERPREFS_FILE"] = prefs;
 		info.Environment["UNITY_RANDOM_SEED"] = "1";
