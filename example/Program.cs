@@ -70,7 +70,7 @@ static class Program
 				float d = f(w[1]) / 15f;
 				for (int i = 0; i <= 15; i++)
 				{
-					Vector2 half = new Vector2(100 + d * i / 2f, 0), step = new Vector2(i == 0 ? 0 : d / 2f, 0);
+					Vector2 half = new Vector2(400 + d * i / 2f, 0), step = new Vector2(i == 0 ? 0 : d / 2f, 0);
 					TouchPhase phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved;
 					touch(new Touch { position = centre - half, deltaPosition = -step, phase = phase, fingerId = 0 },
 						new Touch { position = centre + half, deltaPosition = step, phase = phase, fingerId = 1 });
@@ -87,7 +87,7 @@ static class Program
 				break;
 			case "show":
 				if (w.Length > 1)
-					showObject(w[1]);
+					showObject(string.Join(" ", w.Skip(1)));
 				else
 					foreach (Text text in all<Text>().Where(t => t.gameObject.activeInHierarchy))
 						Console.WriteLine(path(text.transform) + ": " + text.text);
@@ -125,11 +125,14 @@ static class Program
 
 	static void showObject(string name)
 	{
-		foreach (Transform t in all<Transform>().Where(t => t.name == name || path(t).EndsWith("/" + name)))
+		foreach (Transform t in all<Transform>().Where(t => t.name == name || ("/" + path(t)).EndsWith("/" + name)))
 		{
 			Text text = t.GetComponent<Text>();
 			Console.WriteLine(path(t) + (t.gameObject.activeInHierarchy ? " active " : " inactive ") + t.position
-				+ (text != null ? " " + text.text : ""));
+				+ (text != null ? " " + text.text : "") + (t.GetComponent<Camera>() is Camera c ? " fov " + c.fieldOfView : "")
+				+ (t.GetComponent<MeshFilter>()?.sharedMesh is Mesh me ? " mesh " + me.name + " angle " + Mathf.RoundToInt(t.eulerAngles.y) : "")
+				+ (t.GetComponent<Renderer>()?.sharedMaterial is Material m ? " material " + m.name : "")
+				+ (t.GetComponent<Image>()?.sprite is Sprite s ? " sprite " + s.name : ""));
 		}
 	}
 

@@ -213,7 +213,7 @@ public class GooglePlayServicesActivity : MonoBehaviour
 
     public static void checkTheEndAchievement()
     {
-        if (MainActivity.animalsIndex == EntityActivity.animals.Count - 1 && MainActivity.treesIndex == EntityActivity.trees.Count - 1 && MainActivity.bushesIndex == EntityActivity.bushes.Count - 1 && MainActivity.cropsIndex == EntityActivity.crops.Count - 1)
+        if (MainActivity.animalsIndex == EntityActivity.animals.Count && MainActivity.treesIndex == EntityActivity.trees.Count && MainActivity.bushesIndex == EntityActivity.bushes.Count && MainActivity.cropsIndex == EntityActivity.crops.Count)
         {
             Social.ReportProgress("THE_END_ACHIEVEMENT_ID",100, (bool success) => { } );
         }

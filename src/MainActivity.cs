@@ -65,7 +65,7 @@ public class MainActivity : MonoBehaviour {
 		if (moneyTime >= 1f) {
 			int seconds = (int) moneyTime;
 			moneyTime -= seconds;
-			Number earned = totalProfitsPerSecond.multiply(seconds * EntityActivity.locations[locationIndex].multiplier);
+			Number earned = totalProfitsPerSecond.multiply(seconds * EntityActivity.locations[locationIndex].multiplier * BoostActivity.boostMultiplier);
 			money = money.add(earned);
 			totalMoney = totalMoney.add(earned);
 			setMoneyText();
@@ -115,7 +115,7 @@ public class MainActivity : MonoBehaviour {
 		foreach (FarmObject farm in farmObjects) {
 			total = total.add(farm.profit);
 		}
-		totalProfitsPerSecond = total.multiply(BoostActivity.boostMultiplier);
+		totalProfitsPerSecond = total;
 		setTotalProfitsPerSecondText();
 	}
 

@@ -9,11 +9,12 @@ using System.Linq;
 public sealed class Device : IDisposable
 {
 	public readonly string prefs = Path.Combine(Path.GetTempPath(), "farm-" + Guid.NewGuid().ToString("N") + ".prefs");
+	public string scene = ""; // "CropTesting" loads the crop testing scene
 
 	// Starts the game, types the commands, quits and returns all that it printed.
 	public string play(params string[] commands)
 	{
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", "Example.dll")
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", "Example.dll " + scene)
 		{
 			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false, WorkingDirectory = AppContext.BaseDirectory
 		};
@@ -61,7 +62,7 @@ public sealed class Device : IDisposable
 	}
 
 	// Moves the last save back in time by that many seconds.
-	public void away(int seconds) => save("lastoffline", (double.Parse(saved("lastoffline"), CultureInfo.InvariantCulture) - seconds).ToString("R", CultureInfo.InvariantCulture));
+	public void away(int seconds) => save("lastoffline", "s:" + (double.Parse(saved("lastoffline"), CultureInfo.InvariantCulture) - seconds).ToString("R", CultureInfo.InvariantCulture));
 
 	public void Dispose()
 	{

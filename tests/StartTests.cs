@@ -8,6 +8,19 @@ public class StartTests
 		using Device phone = new Device();
 		var screen = Device.screen(phone.play("wait 1", "show"));
 		Assert.Equal("$150", screen["Canvas/MoneyDialog/Text"]);
+		Assert.Equal("$0 / s", screen["Canvas/MoneyDialog/ProfitText"]);
 		Assert.Equal("Hello there!", screen["Canvas/Tutorial/FirstDialog/Title"]);
+		Assert.Equal("2x for 30 minutes", screen["Canvas/Boost/Text"]);
+	}
+
+	[Fact]
+	public void moneyGrowsEachSecondByTheFarmsProfitsTimesTheLocationMultiplier()
+	{
+		using Device phone = SessionTests.farmer(("money_value", "100.0"), ("locationIndex", "1"), ("farmAmount", "2"),
+			("farmsEntity1", "s:Wheat"), ("farmsEntityOrder1", "0"), ("farmsPosition_X1", "4"), ("farmsPosition_Z1", "3"));
+		var screens = Device.screens(phone.play("wait 1.1", "show", "wait 2", "show"));
+		Assert.Equal("$6 / s", screens[0]["Canvas/MoneyDialog/ProfitText"]);
+		Assert.Equal("$106", screens[0]["Canvas/MoneyDialog/Text"]);
+		Assert.Equal("$118", screens[1]["Canvas/MoneyDialog/Text"]);
 	}
 }

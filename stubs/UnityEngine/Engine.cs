@@ -283,9 +283,11 @@ namespace UnityEngine
 
 		static void collide()
 		{
+			// Objects destroyed this frame are gone before the next physics step, as in Unity.
+			var dying = new HashSet<Object>(pendingDestroy);
 			var live = new List<(BoxCollider c, Bounds b, bool r)>();
 			foreach (BoxCollider c in colliders)
-				if (c.enabled && !c.destroyed && c.gameObject.activeInHierarchy)
+				if (c.enabled && !c.destroyed && c.gameObject.activeInHierarchy && !doomed(c.transform, dying))
 					live.Add((c, c.bounds, c.gameObject.components.Any(x => x is MonoBehaviour s && has(s, "OnCollisionEnter"))));
 			live.Sort((a, b) => a.b.min.x.CompareTo(b.b.min.x));
 			var now = new HashSet<long>();
@@ -312,6 +314,8 @@ namespace UnityEngine
 				hit(b, a);
 			}
 		}
+
+		static bool doomed(Transform t, HashSet<Object> dying) => t != null && (dying.Contains(t.gameObject) || doomed(t.parent, dying));
 
 		static void hit(BoxCollider self, BoxCollider other)
 		{
