@@ -68,9 +68,9 @@ public class MainActivity : MonoBehaviour {
 			Number earned = totalProfitsPerSecond.multiply(seconds * EntityActivity.locations[locationIndex].multiplier * BoostActivity.boostMultiplier);
 			money = money.add(earned);
 			totalMoney = totalMoney.add(earned);
-			setMoneyText();
 			checkButtons();
 		}
+		setMoneyText();
 
 		bounceTime += Time.deltaTime;
 		if (bounceTime >= 3f) {
