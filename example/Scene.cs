@@ -273,10 +273,10 @@ static class Scene
 		string[] orders = { "Crops", "Bushes", "Trees", "Animals" };
 		Transform page = uia.pages[0].transform;
 		uia.buildPageTitle = text("Title", page);
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < 8; i++)
 		{
-			int order = i;
-			button(orders[i], page, () => uia.onBuildOrderClick(order));
+			int order = i % 4;
+			button(orders[order], uia.pages[i / 4].transform, i < 4 ? () => uia.onBuildOrderClick(order) : () => uia.onUpgradeOrderClick(order));
 		}
 		BuildList build = list<BuildList>(page, "Build");
 		build.itemPrefab = item("BuildItem", "Name", "Profit", "Image/IndexText");
@@ -285,11 +285,6 @@ static class Scene
 
 		page = uia.pages[1].transform;
 		uia.upgradePageTitle = text("Title", page);
-		for (int i = 0; i < 4; i++)
-		{
-			int order = i;
-			button(orders[i], page, () => uia.onUpgradeOrderClick(order));
-		}
 		UpgradeList upgrades = list<UpgradeList>(page, "Upgrades");
 		upgrades.itemPrefab = item("UpgradeItem", "Name", "Text", "Image/UpgradeIndexText");
 		upgrades.lastItemPrefab = button("BuyNewEntity", prefabs, null, true);
