@@ -12,8 +12,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool isInitialized { get; private set; }
-		public static void Initialize(string gameId, bool testMode = false) => isInitialized = true;
+		public static void Initialize(string gameId) { }
 		public static bool IsReady(string placementId = null) => true;
 		public static void Show(ShowOptions options) => Show("video", options);
 

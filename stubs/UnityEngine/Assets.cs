@@ -44,23 +44,15 @@ namespace UnityEngine
 		public bool mute, loop;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
-		public void Pause() => isPlaying = false;
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
 	}
 
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1;
-		public bool interactable = true, blocksRaycasts = true;
 	}
 
-	public class ParticleSystem : Component
-	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
-	}
+	public class ParticleSystem : Component { }
 
 	public class Canvas : Behaviour { }
 }

@@ -144,9 +144,6 @@ namespace UnityEngine
 			c.step();
 			return c;
 		}
-		public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in Engine.coroutines) if (c.routine == routine) c.done = true; }
-		public void StopAllCoroutines() => Engine.stopCoroutines(this);
 	}
 
 	public class YieldInstruction { }

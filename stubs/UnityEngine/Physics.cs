@@ -39,7 +39,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-		public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
 
 		public Ray ScreenPointToRay(Vector3 s)
 		{
@@ -92,7 +91,6 @@ namespace UnityEngine
 	{
 		public float height = 2, radius = 0.5f;
 		public Vector3 center;
-		public bool isGrounded => false;
 		public void Move(Vector3 motion) => transform.position += motion;
 	}
 

@@ -12,15 +12,12 @@ namespace UnityEngine
 		internal static double now;
 		public static float time => (float)now;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float timeScale { get; set; } = 1;
 		public static int frameCount { get; private set; }
 
 		internal static void advance(float dt)
 		{
 			frameCount++;
-			unscaledDeltaTime = dt;
-			deltaTime = dt * timeScale;
+			deltaTime = dt;
 			now += deltaTime;
 		}
 	}
@@ -28,7 +25,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.Error.WriteLine(message);
-		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 		public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
 	}
@@ -52,13 +48,7 @@ namespace UnityEngine
 		public static string identifier = "com.DefaultCompany.Game";
 		public static SystemLanguage systemLanguage =>
 			Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE"), true, out SystemLanguage l) ? l : SystemLanguage.English;
-		public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.path));
 		public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
-		public static void Quit()
-		{
-			Engine.quit();
-			Environment.Exit(0);
-		}
 	}
 
 	public static class PlayerPrefs
@@ -93,8 +83,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => data[key] = value;
 		public static void SetFloat(string key, float value) => data[key] = value;
 		public static void SetString(string key, string value) => data[key] = value ?? "";
-		public static bool HasKey(string key) => data.ContainsKey(key);
-		public static void DeleteKey(string key) => data.Remove(key);
 		public static void DeleteAll() => data.Clear();
 
 		public static void Save()
@@ -143,7 +131,7 @@ namespace UnityEngine
 	{
 		public Vector2 position, deltaPosition;
 		public TouchPhase phase;
-		public int fingerId, tapCount;
+		public int fingerId;
 	}
 
 	public static class Input

@@ -49,21 +49,11 @@ namespace UnityEngine
 		}
 		static float div(float a, float b) => b == 0 ? 0 : a / b;
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public Transform parent { get => _parent; set => SetParent(value); }
 		public Transform root => _parent == null ? this : _parent.root;
 		public int childCount => _children.Count;
 		public Transform GetChild(int i) => _children[i];
-		public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
-		public void SetSiblingIndex(int i)
-		{
-			if (_parent == null) return;
-			_parent._children.Remove(this);
-			_parent._children.Insert(Mathf.Clamp(i, 0, _parent._children.Count), this);
-		}
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
 
 		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
@@ -105,7 +95,6 @@ namespace UnityEngine
 			for (int i = 0; i < _children.Count; i++) yield return _children[i];
 		}
 
-		public void Translate(Vector3 v) => position += rotation * v;
 		public void Rotate(Vector3 euler) => lr = lr * Quaternion.Euler(euler);
 		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)

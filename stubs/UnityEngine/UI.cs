@@ -10,7 +10,6 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		internal readonly List<Delegate> listeners = new List<Delegate>();
-		public void RemoveAllListeners() => listeners.Clear();
 
 		internal void invoke(Action<Delegate> call)
 		{
@@ -25,14 +24,12 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) => listeners.Add(call);
-		public void RemoveListener(UnityAction call) => listeners.Remove(call);
 		public void Invoke() => invoke(d => ((UnityAction)d)());
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
 		public void Invoke(T0 arg0) => invoke(d => ((UnityAction<T0>)d)(arg0));
 	}
 }
@@ -96,7 +93,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : MaskableGraphic
@@ -105,10 +101,7 @@ namespace UnityEngine.UI
 		public float fillAmount = 1;
 	}
 
-	public class Selectable : UIBehaviour
-	{
-		public bool interactable = true;
-	}
+	public class Selectable : UIBehaviour { }
 
 	public class Button : Selectable
 	{
@@ -128,6 +121,5 @@ namespace UnityEngine.UI
 			set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
 		}
 
-		public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
 	}
 }
