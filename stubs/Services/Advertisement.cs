@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Finished }
 
 	public class ShowOptions
 	{
@@ -13,10 +13,8 @@ namespace UnityEngine.Advertisements
 	public static class Advertisement
 	{
 		public static void Initialize(string gameId) { }
-		public static bool IsReady(string placementId = null) => true;
-		public static void Show(ShowOptions options) => Show("video", options);
-
-		public static void Show(string placementId = "video", ShowOptions options = null)
+		public static bool IsReady(string placementId) => true;
+		public static void Show(string placementId, ShowOptions options)
 		{
 			Console.WriteLine("Ad shown: " + placementId);
 			options?.resultCallback?.Invoke(ShowResult.Finished);

@@ -11,8 +11,6 @@ namespace GooglePlayGames
 {
 	public class PlayGamesLocalUser : ILocalUser
 	{
-		public string userName { get; } = Environment.GetEnvironmentVariable("USER") is { Length: > 0 } name ? name : "Player";
-		public string id => userName;
 		public bool authenticated { get; internal set; }
 
 		public void Authenticate(Action<bool> callback)
@@ -149,9 +147,9 @@ namespace GooglePlayGames
 
 namespace GooglePlayGames.BasicApi
 {
-	public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
+	public enum DataSource { ReadCacheOrNetwork }
 
-	public enum ConflictResolutionStrategy { UseMostRecentlySaved, UseLongestPlaytime, UseOriginal, UseUnmerged }
+	public enum ConflictResolutionStrategy { UseMostRecentlySaved }
 
 	public class PlayGamesClientConfiguration
 	{
@@ -168,7 +166,7 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
-	public enum SavedGameRequestStatus { Success, TimeoutError, InternalError, AuthenticationError, BadInputError }
+	public enum SavedGameRequestStatus { Success, AuthenticationError, BadInputError }
 
 	public interface ISavedGameMetadata
 	{

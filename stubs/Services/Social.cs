@@ -6,8 +6,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface ILocalUser
 	{
-		string userName { get; }
-		string id { get; }
 		bool authenticated { get; }
 		void Authenticate(Action<bool> callback);
 	}

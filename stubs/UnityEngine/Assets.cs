@@ -4,47 +4,40 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; }
-		public byte[] bytes { get; }
-		public TextAsset(string text) : this(text, System.Text.Encoding.UTF8.GetBytes(text)) { }
-		internal TextAsset(string text, byte[] bytes) { this.text = text; this.bytes = bytes; }
-		public override string ToString() => text;
+		internal TextAsset(string text) { this.text = text; }
 	}
 
-	public class Mesh : Object { public Mesh(string name = null) { this.name = name; } }
-	public class Sprite : Object { public Sprite(string name = null) { this.name = name; } }
-	public class AudioClip : Object { public AudioClip(string name = null) { this.name = name; } }
+	public class Mesh : Object { public Mesh(string name) { this.name = name; } }
+	public class Sprite : Object { public Sprite(string name) { this.name = name; } }
+	public class AudioClip : Object { public AudioClip(string name) { this.name = name; } }
 
 	public class Material : Object
 	{
-		public Color color = Color.white;
-		public Material(string name = null) { this.name = name; }
+		public Material(string name) { this.name = name; }
 	}
 
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
-		public Mesh sharedMesh { get => mesh; set => mesh = value; }
+		public Mesh sharedMesh { get => mesh; }
 	}
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[0];
-		public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
+		public Material[] materials { set => sharedMaterials = value; }
 		public Material sharedMaterial { get => sharedMaterials.Length > 0 ? sharedMaterials[0] : null; set => sharedMaterials = new[] { value }; }
-		public Material material { get => sharedMaterial; set => sharedMaterial = value; }
+		public Material material { set => sharedMaterial = value; }
 	}
 
 	public class MeshRenderer : Renderer { }
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1;
-		public bool mute, loop;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	public class CanvasGroup : Behaviour
@@ -53,8 +46,6 @@ namespace UnityEngine
 	}
 
 	public class ParticleSystem : Component { }
-
-	public class Canvas : Behaviour { }
 }
 
 namespace UnityEngine.SceneManagement

@@ -47,7 +47,6 @@ namespace UnityEngine
 		}
 
 		public bool activeInHierarchy => activeSelf && (transform._parent == null || transform._parent.gameObject.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -72,17 +71,7 @@ namespace UnityEngine
 			foreach (Component c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() => components.FindAll(c => !c.destroyed && c is T).ConvertAll(c => (T)(object)c).ToArray();
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			if (!includeInactive && !activeInHierarchy) return default;
-			T t = GetComponent<T>();
-			if (t != null) return t;
-			foreach (Transform c in transform._children) { t = c.gameObject.GetComponentInChildren<T>(includeInactive); if (t != null) return t; }
-			return default;
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var found = new List<T>();
 			collect(found, includeInactive);
@@ -103,14 +92,10 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject?.name; set => gameObject.name = value; }
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public string tag { get => gameObject.tag; }
 		public bool CompareTag(string t) => gameObject.tag == t;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null)
+		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in gameObject.components.ToArray())
 				if (c is MonoBehaviour s && !s.destroyed) Engine.message(s, methodName, value);

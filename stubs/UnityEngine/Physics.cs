@@ -56,23 +56,21 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 		public Collider collider;
 		public Transform transform => collider?.transform;
 	}
 
 	public class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+		public bool enabled = true;
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center, size = Vector3.one;
 
-		public override Bounds bounds
+		public Bounds bounds
 		{
 			get
 			{
@@ -89,8 +87,6 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		public float height = 2, radius = 0.5f;
-		public Vector3 center;
 		public void Move(Vector3 motion) => transform.position += motion;
 	}
 
@@ -104,28 +100,27 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity)
+		public static bool Raycast(Ray ray, out RaycastHit hit)
 		{
 			hit = default;
-			float best = maxDistance, bestVolume = 0;
+			float best = Mathf.Infinity, bestVolume = 0;
 			foreach (BoxCollider c in Engine.colliders)
 			{
 				if (c.destroyed || !c.enabled || !c.gameObject.activeInHierarchy) continue;
 				Bounds b = c.bounds;
-				if (!enter(ray, b, out float t, out Vector3 normal) || t > best) continue;
+				if (!enter(ray, b, out float t) || t > best) continue;
 				float volume = b.size.x * b.size.y * b.size.z;
 				if (t == best && hit.collider != null && volume >= bestVolume) continue;
 				best = t;
 				bestVolume = volume;
-				hit = new RaycastHit { point = ray.GetPoint(t), normal = normal, distance = t, collider = c };
+				hit = new RaycastHit { point = ray.GetPoint(t), collider = c };
 			}
 			return hit.collider != null;
 		}
 
-		static bool enter(Ray r, Bounds b, out float tMin, out Vector3 normal)
+		static bool enter(Ray r, Bounds b, out float tMin)
 		{
 			tMin = 0;
-			normal = -r.direction;
 			float tMax = float.MaxValue;
 			Vector3 lo = b.min, hi = b.max;
 			for (int i = 0; i < 3; i++)
@@ -134,7 +129,7 @@ namespace UnityEngine
 				if (Math.Abs(d) < 1e-9f) { if (o < lo[i] || o > hi[i]) return false; continue; }
 				float t1 = (lo[i] - o) / d, t2 = (hi[i] - o) / d;
 				if (t1 > t2) (t1, t2) = (t2, t1);
-				if (t1 > tMin) { tMin = t1; normal = new Vector3(i == 0 ? -Math.Sign(d) : 0, i == 1 ? -Math.Sign(d) : 0, i == 2 ? -Math.Sign(d) : 0); }
+				if (t1 > tMin) { tMin = t1; }
 				tMax = Math.Min(tMax, t2);
 				if (tMin > tMax) return false;
 			}

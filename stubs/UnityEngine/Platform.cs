@@ -78,8 +78,8 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => data.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => data.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => data.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+		public static float GetFloat(string key, float defaultValue) => data.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+		public static string GetString(string key) => data.TryGetValue(key, out object v) && v is string s ? s : "";
 		public static void SetInt(string key, int value) => data[key] = value;
 		public static void SetFloat(string key, float value) => data[key] = value;
 		public static void SetString(string key, string value) => data[key] = value ?? "";
@@ -113,19 +113,17 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type type)
 		{
 			if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
 			string full = Path.Combine(AppContext.BaseDirectory, "Resources", path), dir = Path.GetDirectoryName(full);
 			if (!Directory.Exists(dir)) return null;
 			string[] files = Directory.GetFiles(dir, Path.GetFileName(full) + ".*");
-			return files.Length == 0 ? null : new TextAsset(File.ReadAllText(files[0]), File.ReadAllBytes(files[0])) { name = Path.GetFileName(full) };
+			return files.Length == 0 ? null : new TextAsset(File.ReadAllText(files[0])) { name = Path.GetFileName(full) };
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
@@ -137,7 +135,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Touch[] current = new Touch[0];
-		public static Touch[] touches => (Touch[])current.Clone();
 		public static int touchCount => current.Length;
 		public static Touch GetTouch(int index) => current[index];
 		public static Vector3 mousePosition { get; set; }

@@ -18,7 +18,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get => getLocalPosition(); set => setLocalPosition(value); }
 		public Quaternion localRotation { get => lr; set => lr = value; }
 		public Vector3 localScale { get => ls; set => ls = value; }
-		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
+		public Vector3 localEulerAngles { set => lr = Quaternion.Euler(value); }
 
 		public Vector3 position
 		{
@@ -33,8 +33,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls);
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -50,12 +48,11 @@ namespace UnityEngine
 		static float div(float a, float b) => b == 0 ? 0 : a / b;
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
-		public Transform parent { get => _parent; set => SetParent(value); }
-		public Transform root => _parent == null ? this : _parent.root;
+		public Transform parent { get => _parent; }
 		public int childCount => _children.Count;
 		public Transform GetChild(int i) => _children[i];
 
-		public void SetParent(Transform p, bool worldPositionStays = true)
+		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == _parent) return;
 			Vector3 wp = position, ws = lossyScale;
@@ -95,16 +92,12 @@ namespace UnityEngine
 			for (int i = 0; i < _children.Count; i++) yield return _children[i];
 		}
 
-		public void Rotate(Vector3 euler) => lr = lr * Quaternion.Euler(euler);
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt(Vector3 target) => rotation = Quaternion.LookRotation(target - position);
-		public void LookAt(Transform target) => LookAt(target.position);
 	}
 
 	public class RectTransform : Transform

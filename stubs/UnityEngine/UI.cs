@@ -54,7 +54,6 @@ namespace UnityEngine.EventSystems
 				foreach (EventSystem e in Object.FindObjectsOfType<EventSystem>()) if (e.enabled) return active = e;
 				return active = new GameObject("EventSystem").AddComponent<EventSystem>();
 			}
-			set => active = value;
 		}
 
 		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
@@ -74,7 +73,6 @@ namespace UnityEngine.EventSystems
 
 	public struct RaycastResult
 	{
-		public GameObject gameObject;
 	}
 }
 
@@ -85,7 +83,7 @@ namespace UnityEngine.UI
 
 	public class Graphic : UIBehaviour
 	{
-		public Color color = Color.white;
+		public Color color;
 	}
 
 	public class MaskableGraphic : Graphic { }
