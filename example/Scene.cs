@@ -159,9 +159,9 @@ static class Scene
 		LanguageActivity lang = holder.AddComponent<LanguageActivity>();
 		TranslateActivity tr = holder.AddComponent<TranslateActivity>();
 		holder.AddComponent<OfflineActivity>();
+		TutorialActivity tut = holder.AddComponent<TutorialActivity>();
 		BoostActivity boost = holder.AddComponent<BoostActivity>();
 		holder.AddComponent<AdActivity>().gameId = "rewarded";
-		TutorialActivity tut = holder.AddComponent<TutorialActivity>();
 		LevelManager level = holder.AddComponent<LevelManager>();
 		GooglePlayServicesActivity gps = holder.AddComponent<GooglePlayServicesActivity>();
 		BlockManager blocks = holder.AddComponent<BlockManager>();
@@ -342,7 +342,7 @@ static class Scene
 		uia.newCropDialogTitle = text("Title", newCrop);
 		text("Text", newCrop);
 		button("Close", newCrop, uia.onCloseNewCropClick);
-		button("Share", newCrop, () => UpgradeList.Instance.onShareNewCropButton());
+		button("Share", newCrop, upgrades.onShareNewCropButton);
 
 		uia.locationsDialog = ui("LocationsDialog", canvas, false);
 		Transform locations = uia.locationsDialog.transform;

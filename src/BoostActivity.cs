@@ -165,8 +165,8 @@ public class BoostActivity : MonoBehaviour
 	{
 		boostIcon.SetActive(false);
 		boostIsActive = false;
-		disable2xDialog ();
 		boostMultiplier = 1;
+		disable2xDialog ();
 		timeIndex = 1f;
 	}
 

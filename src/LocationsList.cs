@@ -46,7 +46,7 @@ public class LocationsList : MonoBehaviour
 		{
 			GameObject newItem = Instantiate(itemPrefab);
 
-			newItem.transform.Find("Text").GetComponent<Text>().text = EntityActivity.locations[i].name + " (" + EntityActivity.locations[i].multiplier + "x)";
+			newItem.transform.Find("Text").GetComponent<Text>().text = LanguageActivity.getString(LanguageActivity.getXMLString(EntityActivity.locations[i].name)) + " (" + EntityActivity.locations[i].multiplier + "x)";
 			newItem.transform.Find("Image").GetComponent<Image>().sprite = EntityActivity.locations[i].getSprite();
 
 			newItem.name = "location" + i;

@@ -120,7 +120,7 @@ public class MainActivity : MonoBehaviour {
 	}
 
 	public static void setTotalProfitsPerSecondText() {
-		Instance.profitsText.text = "$" + totalProfitsPerSecond.multiply(EntityActivity.locations[locationIndex].multiplier) + " / s";
+		Instance.profitsText.text = "$" + totalProfitsPerSecond.multiply(EntityActivity.locations[locationIndex].multiplier * BoostActivity.boostMultiplier) + " / s";
 	}
 
 	public void setCropProfit(Entity entity) {
@@ -201,13 +201,14 @@ public class MainActivity : MonoBehaviour {
 		UIActivity.buildingFarm = true;
 		UIActivity.viewingMainMenu = false;
 		StartCoroutine(UIActivity.moveRectTransform(UIActivity.Instance.mainMenu, UIActivity.mainMenuClosed, UIActivity.mainMenuSpeed, false));
-		resetArrowObject();
+		LevelManager.Instance.arrowObj.transform.eulerAngles = Vector3.zero;
 	}
 
+	//a decoration is picked: no farm is placed, and a fence starts as a straight piece
 	public void resetArrowObject() {
+		selectingEntity = null;
 		fenceIndex = 0;
 		EntityActivity.fence.decorPrefab = EntityActivity.Instance.decorGameObjects[0];
-		LevelManager.Instance.arrowObj.transform.eulerAngles = Vector3.zero;
 	}
 
 	public void onRotateClick() {

@@ -144,6 +144,10 @@ public class TranslateActivity : MonoBehaviour {
         {
             LocationsDialog.Instance.setTexts();
         }
+        if (LocationsList.Instance != null)
+        {
+            LocationsList.Instance.setItems();
+        }
         specialBuildingTitle.text = MainActivity.UppercaseFirst(LanguageActivity.getString("special_buildings"));
         // Entity names are refreshed in both singular and plural forms before the special
         // building, build and upgrade lists below are asked to reload their data.
@@ -162,6 +166,10 @@ public class TranslateActivity : MonoBehaviour {
         {
             // The list is refreshed with false as its argument.
             UpgradeList.Instance.setItems(false);
+        }
+        if (DecorList.Instance != null)
+        {
+            DecorList.Instance.setItems(false);
         }
         decorationText.text = MainActivity.UppercaseFirst(LanguageActivity.getString("decoration"));
         deleteText.text = LanguageActivity.getString("to_delete");
