@@ -87,7 +87,7 @@ public class MainActivity : MonoBehaviour {
 		return list != null && list.gameObject.activeInHierarchy;
 	}
 
-	void checkButtons() {
+	public void checkButtons() {
 		if (isShown(BuildList.Instance)) BuildList.Instance.checkAllButtons();
 		if (isShown(UpgradeList.Instance)) UpgradeList.Instance.checkAllButtons();
 		if (isShown(DecorList.Instance)) DecorList.Instance.checkAllButtons();
@@ -230,17 +230,12 @@ public class MainActivity : MonoBehaviour {
 	}
 
 	public void onConfirmPositionClick() {
-		Number price = selectingEntity != null ? selectingEntity.farmCost : selectingDecor.cost;
-		if (!money.isGreaterOrEqualTo(price)) {
-			UIActivity.Instance.playDisabledClickSound();
-			StartCoroutine(UIActivity.shakeButton(EventSystem.current.currentSelectedGameObject));
-			return;
-		}
 		UIActivity.Instance.playClickSound();
-		subtractMoney(price);
 		if (selectingEntity != null) {
+			subtractMoney(selectingEntity.farmCost);
 			placeFarm(selectingEntity, LevelManager.clickPosition);
 		} else {
+			subtractMoney(selectingDecor.cost);
 			placeDecor(selectingDecor, LevelManager.clickPosition);
 		}
 		closeDialogsBuilding(true);
@@ -379,9 +374,7 @@ public class MainActivity : MonoBehaviour {
 			float angle = i * 2f * Mathf.PI / animal.entityAmount;
 			child.transform.position = farmBase.transform.position + new Vector3(0.2f * Mathf.Cos(angle), animal.getGameObjectHeight(), 0.2f * Mathf.Sin(angle));
 			child.SetActive(i == 0);
-			if (child.GetComponent<CharacterController>() == null) {
-				child.AddComponent<CharacterController>();
-			}
+			child.AddComponent<CharacterController>();
 			child.AddComponent<AnimalController>().animal = animal;
 		}
 	}

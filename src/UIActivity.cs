@@ -265,25 +265,14 @@ public class UIActivity : MonoBehaviour
 			pages[i].SetActive(i == index);
 			setImageColorAlpha(menuButtons[i], i == index ? 1f : 0.5f);
 		}
-		StartCoroutine(checkPageButtons(index));
+		StartCoroutine(checkPageButtons());
 	}
 
 	// Waits a frame so that a list woken by this activation has run its Start.
-	IEnumerator checkPageButtons(int index)
+	IEnumerator checkPageButtons()
 	{
 		yield return null;
-		if (index == 0 && BuildList.Instance != null)
-			BuildList.Instance.checkAllButtons();
-		else if (index == 1 && UpgradeList.Instance != null)
-			UpgradeList.Instance.checkAllButtons();
-		else if (index == 2 && DecorList.Instance != null)
-			DecorList.Instance.checkAllButtons();
-		else if (index == 3 && SpecialBuildingsList.Instance != null)
-		{
-			SpecialBuildingsList.Instance.checkUpgradeCentreButtons();
-			SpecialBuildingsList.Instance.checkSilloButton();
-			SpecialBuildingsList.Instance.checkHouseButton();
-		}
+		MainActivity.Instance.checkButtons();
 	}
 
 	public void onBuildOrderClick(int order)
@@ -509,8 +498,6 @@ public class UIActivity : MonoBehaviour
 
 	public void onCollectClick()
 	{
-		if (!showWelcomeBackDialog)
-			return;
 		playClickSound();
 		showWelcomeBackDialog = false;
 		StartCoroutine(moveRectTransform(welcomeBackDialog, welcomeBackMenuClosed, mainMenuSpeed, false));
@@ -522,8 +509,7 @@ public class UIActivity : MonoBehaviour
 
 	public void onRedoubleClick()
 	{
-		if (showWelcomeBackDialog)
-			AdActivity.Instance.showDoubleAd(EventSystem.current.currentSelectedGameObject);
+		AdActivity.Instance.showDoubleAd(EventSystem.current.currentSelectedGameObject);
 	}
 
 	public void onCloseNewCropClick()
@@ -551,7 +537,6 @@ public class UIActivity : MonoBehaviour
 	{
 		viewingFarm = true;
 		ObjectDialog.blockObject = blockObject;
-		objectDialog.SetActive(true);
 		StartCoroutine(scaleRectTransform(objectDialog, true));
 		ObjectDialog.Instance.setTitleText();
 		ObjectDialog.Instance.setProfitsText();
