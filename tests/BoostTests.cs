@@ -7,7 +7,7 @@ public class BoostTests
 	[Fact]
 	public void theBoostAdDoublesProfitsWithACountdownAndOffersARestartNearTheEnd()
 	{
-		using Device phone = SessionTests.farmer();
+		using Device phone = new Device().with("150.0", 0).farms(("Wheat", 0, 2, 3, 0));
 		var screens = Device.screens(phone.play("wait 1.1", "press Boost", "wait 1", "show", "wait 2", "show"));
 		Assert.Equal("2x", screens[0]["Canvas/MoneyDialog/BoostText"]);
 		Assert.Equal("14:59", screens[0]["Canvas/BoostIcon/Time"]);
@@ -23,7 +23,7 @@ public class BoostTests
 	[Fact]
 	public void profitsAreSingleAgainWhenTheBoostRunsOut()
 	{
-		using Device phone = SessionTests.farmer(("boostTimeIndex", "3"));
+		using Device phone = new Device().with("150.0", 0, ("boostTimeIndex", "3")).farms(("Wheat", 0, 2, 3, 0));
 		var screens = Device.screens(phone.play("wait 1.1", "show", "wait 3", "show", "wait 2", "show"));
 		Assert.Equal("2x", screens[0]["Canvas/MoneyDialog/BoostText"]);
 		Assert.False(screens[1].ContainsKey("Canvas/MoneyDialog/BoostText"));
@@ -34,7 +34,7 @@ public class BoostTests
 	[Fact]
 	public void theGiftPaysItsOfferAfterTheAd()
 	{
-		using Device phone = SessionTests.farmer(("money_value", "0.0"));
+		using Device phone = new Device().with("0.0", 0).farms(("Wheat", 0, 2, 3, 0));
 		var screens = Device.screens(phone.play("wait 33", "show", "press GiftButton", "wait 1", "show", "press ViewAd", "wait 1", "show"));
 		double gift = dollars(screens[1]["Canvas/GiftDialog/MoneyText"]);
 		Assert.Equal("+$" + gift + " gift", screens[0]["Canvas/GiftButton/Text"]);

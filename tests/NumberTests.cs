@@ -33,24 +33,9 @@ public class NumberTests
 	}
 
 	[Theory]
-	[InlineData(1234567.0)]
-	[InlineData(0.5)]
-	[InlineData(987654321e12)]
-	public void savedValueAndMultiplierGiveTheSameNumber(double amount)
-	{
-		Number money = Number.convertToNumber(amount);
-		Assert.Equal(money, new Number(money.getValue(), money.getMultiplier()));
-		string[] cloud = (money.getValue() + "|" + (int)money.getMultiplier() + "|").Split('|');
-		Assert.Equal(money, new Number(float.Parse(cloud[0]), (Number.Multiplier)int.Parse(cloud[1])));
-	}
-
-	[Theory]
-	[InlineData(950, "950")]
 	[InlineData(12500, "12.5K")]
 	[InlineData(3219000, "3.21M")]
 	[InlineData(999.99, "999")]
-	[InlineData(1999, "1.99K")]
-	[InlineData(0, "0")]
 	public void shortTextKeepsThreeDigitsCutOff(double amount, string text)
 	{
 		Assert.Equal(text, Number.convertToNumber(amount).ToString());

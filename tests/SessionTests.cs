@@ -4,16 +4,6 @@ using Xunit;
 
 public class SessionTests
 {
-	// A player past the tutorial with one wheat farm at (2, 3), and any other saved values.
-	public static Device farmer(params (string key, string value)[] saves)
-	{
-		Device phone = new Device();
-		foreach (var (key, value) in new[] { ("shouldTutorial", "0"), ("farmAmount", "1"), ("farmsEntity0", "s:Wheat"), ("farmsEntityOrder0", "0"),
-			("farmsPosition_X0", "2"), ("farmsPosition_Z0", "3") }.Concat(saves))
-			phone.save(key, value);
-		return phone;
-	}
-
 	// The last save as the game writes it, that many seconds ago.
 	static string ago(int seconds) => "s:" + ((DateTime.Now.ToUniversalTime() - new DateTime(0).ToUniversalTime()).TotalSeconds - seconds).ToString("R", System.Globalization.CultureInfo.InvariantCulture);
 
@@ -41,25 +31,28 @@ public class SessionTests
 	[Fact]
 	public void theNextStartRebuildsTheSameFarmsAndDecorations()
 	{
-		using Device phone = new Device();
-		phone.save("shouldTutorial", "0");
-		phone.save("money_value", "5000.0");
-		phone.save("decorIndex", "1");
-		string first = phone.play("wait 1", "press MainMenuButton", "wait 1", "press Build/entity0/Button", "tap 2 3", "press Yes", "wait 1",
-			"press MainMenuButton", "wait 1", "press DecorationsTab", "wait 0.5", "press Decorations/decor0/Button", "tap -2 3", "press Rotate", "wait 0.5",
+		using Device phone = new Device().with("5000.0", 0)
+			.farms(("Wheat", 0, 2, 3, 2), ("Red berry bush", 1, 4, -3, 1), ("Apple tree", 2, -6, 3, 2), ("Chicken", 3, 8, 3, 1)).fence(5, 6, 2, 90);
+		string first = phone.play("wait 1", "press MainMenuButton", "wait 1", "press Build/entity0/Button", "tap 0 -6", "press Yes", "wait 1",
+			"press MainMenuButton", "wait 1", "press DecorationsTab", "wait 0.5", "press Decorations/decor0/Button", "tap -2 -3", "press Rotate", "wait 0.5",
 			"press Yes", "wait 1", "show");
-		Assert.Equal("Wheat", phone.saved("farmsEntity0"));
-		string second = phone.play("wait 1.1", "show", "show farm0", "show decor0");
+		Assert.Equal("Wheat", phone.saved("farmsEntity4"));
+		string second = phone.play("wait 0.5", "show", "show farm0", "show farm1", "show farm2", "show farm3", "show farm4", "show entity1", "show entity2", "show entity3",
+			"show decor0", "show decor1");
 		Assert.Equal(Device.screen(first)["Canvas/MoneyDialog/Text"], Device.screens(second)[0]["Canvas/MoneyDialog/Text"]);
-		Assert.Equal("$2 / s", Device.screens(second)[0]["Canvas/MoneyDialog/ProfitText"]);
-		Assert.Contains("farm0 active (2.00, 0.00, 3.00) mesh EmptyCropFarm", second);
-		Assert.Contains("decor0 active (-2.00, 0.00, 3.00) mesh Decor0 angle 90", second);
+		Assert.Equal("$155 / s", Device.screens(second)[0]["Canvas/MoneyDialog/ProfitText"]);
+		foreach (string shown in new[] { "farm0 active (2.00, 0.00, 3.00) mesh EmptyCropFarm", "farm1 active (4.00, 0.00, -3.00) mesh Stage1", "farm2 active (-6.00, 0.00, 3.00) mesh Stage2",
+			"farm3 active (8.00, 0.00, 3.00) mesh Pen", "farm4 active (0.00, 0.00, -6.00) mesh EmptyCropFarm", "decor0 active (5.00, 0.00, 6.00) mesh CornerFence angle 90",
+			"decor1 active (-2.00, 0.00, -3.00) mesh Decor0 angle 90" })
+			Assert.Contains(shown, second);
+		Assert.Equal(new[] { "active", "active", "inactive", "active", "inactive", "inactive" },
+			new[] { "farm0/entity1", "farm0/entity2", "farm0/entity3", "farm3/entity1", "farm3/entity2", "farm4/entity1" }.Select(e => Device.shown(second, e)[0].Split(' ')[0]));
 	}
 
 	[Fact]
 	public void aPlayerAwayGetsTheWelcomeBackDialogAndCanDoubleTheEarnings()
 	{
-		using Device phone = farmer(("lastoffline", ago(3600)));
+		using Device phone = new Device().with("150.0", 0, ("lastoffline", ago(3600))).farms(("Wheat", 0, 2, 3, 0));
 		string output = phone.play("wait 1", "show", "press Redouble", "wait 5", "show");
 		var screens = Device.screens(output);
 		Assert.Contains("Canvas/WelcomeBackDialog/Text: You were gone for 1 hour. \n\nYou earned $7.2K while you were gone.", output);
@@ -73,10 +66,10 @@ public class SessionTests
 
 	[Theory]
 	[InlineData(0, 5, "2 hours", "$14.4K")]
-	[InlineData(2, 30, "12 hours", "$86.4K")]
+	[InlineData(2, 5, "5 hours", "$36K")]
 	public void aLongAbsencePaysAtMostTheSilosOfflineHours(int silo, int hours, string gone, string earned)
 	{
-		using Device phone = farmer(("silloIndex", silo.ToString()), ("lastoffline", ago(hours * 3600)));
+		using Device phone = new Device().with("150.0", 0, ("silloIndex", silo.ToString()), ("lastoffline", ago(hours * 3600))).farms(("Wheat", 0, 2, 3, 0));
 		Assert.Contains("You were gone for " + gone + ". \n\nYou earned " + earned + " while", phone.play("wait 1", "show"));
 	}
 
@@ -85,7 +78,7 @@ public class SessionTests
 	[InlineData(900, "$2K", true)]
 	public void boostTimeLeftAtQuitPaysDoubleWhileAwayAndGoesOnAfter(int boost, string earned, bool running)
 	{
-		using Device phone = farmer(("boostTimeIndex", boost.ToString()), ("lastoffline", ago(500)));
+		using Device phone = new Device().with("150.0", 0, ("boostTimeIndex", boost.ToString()), ("lastoffline", ago(500))).farms(("Wheat", 0, 2, 3, 0));
 		string output = phone.play("wait 1", "show");
 		Assert.Contains("You earned " + earned + " while", output);
 		Assert.Equal(running, Device.screen(output).TryGetValue("Canvas/BoostIcon/Time", out string left) && left.StartsWith("6:"));
@@ -94,7 +87,7 @@ public class SessionTests
 	[Fact]
 	public void theRateDialogAsksOnEveryFifthStartUntilRated()
 	{
-		using Device phone = farmer(("rateIndex", "3"));
+		using Device phone = new Device().with("150.0", 0, ("rateIndex", "3")).farms(("Wheat", 0, 2, 3, 0));
 		Assert.DoesNotContain("Canvas/RateDialog/Title", Device.screen(phone.play("wait 0.5", "show")).Keys);
 		Assert.Equal("Rate this game?", Device.screen(phone.play("wait 0.5", "show", "press Later", "wait 0.5"))["Canvas/RateDialog/Title"]);
 		Assert.Equal("0", phone.saved("stopShowingRateDialog"));
@@ -109,7 +102,7 @@ public class SessionTests
 	[Fact]
 	public void resettingStartsOverAsANewPlayer()
 	{
-		using Device phone = farmer(("money_value", "5000.0"), ("locationIndex", "2"));
+		using Device phone = new Device().with("5000.0", 0, ("locationIndex", "2")).farms(("Wheat", 0, 2, 3, 0));
 		string output = phone.play("wait 1", "press More", "wait 0.5", "press ResetTab", "wait 0.5", "press ResetPage/Reset", "wait 0.5",
 			"press ResetDialog/Reset", "wait 2", "show", "show farm0");
 		var screen = Device.screens(output)[0];

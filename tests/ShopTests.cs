@@ -8,8 +8,7 @@ public class ShopTests
 	[Fact]
 	public void upgradingAKindRaisesItsFarmsProfitAndANewKindIsUnlockedAndShared()
 	{
-		using Device phone = Player.with("100.0", 1);
-		phone.farms(("Wheat", 0, 2, 3, 0));
+		using Device phone = new Device().with("100.0", 1).farms(("Wheat", 0, 2, 3, 0));
 		string output = phone.play("wait 1", "press MainMenuButton", "wait 1", "press UpgradesTab", "wait 0.5", "press Upgrades/entity0/Button", "wait 0.5", "show",
 			"press BuyNewEntity", "wait 1", "show", "press Share", "press NewCropDialog/Close", "wait 1", "press BuildTab", "wait 0.5", "show");
 
@@ -29,16 +28,14 @@ public class ShopTests
 	[InlineData(1, 4, "Buy new bush ($225K)", "5", "Improve bushes upgrade center to unlock new bushes!")]
 	public void theUpgradeCentreLimitsTheKindsThatCanBeBought(int centre, int unlocked, string before, string index, string after)
 	{
-		using Device phone = Player.with("10.0", 2);
-		phone.save("specialBuildingIndex1", centre.ToString());
-		phone.save("bushesIndex", unlocked.ToString());
+		using Device phone = new Device().with("10.0", 2, ("specialBuildingIndex1", centre.ToString()), ("bushesIndex", unlocked.ToString()));
 		string output = phone.play("wait 1", "press MainMenuButton", "wait 1", "press UpgradesTab", "wait 0.5", "press Bushes", "wait 0.5", "show",
 			"press BuyNewEntity", "wait 1", "press NewCropDialog/Close", "wait 1", "press BuyNewEntity", "wait 0.05", "show SpecialBuildingsTab", "wait 1", "show");
 
 		var screens = Device.screens(output);
 		Assert.Equal(before, screens[0][list + "BuyNewEntity/Text"]);
 		Assert.Equal(after, screens[2][list + "BuyNewEntity/Text"]);
-		Assert.DoesNotMatch(@"^active \(540\.00,", Player.shown(output, "SpecialBuildingsTab"));
+		Assert.DoesNotMatch(@"^active \(540\.00,", Device.shown(output, "SpecialBuildingsTab").Last());
 		Assert.Equal(index, phone.saved("bushesIndex"));
 	}
 
@@ -51,12 +48,11 @@ public class ShopTests
 	[InlineData("press MainMenuButton;wait 1;press SpecialBuildingsTab;wait 0.5;press special_building5/Button", "special_building5/Button", "houseIndex", "0")]
 	public void withTooLittleMoneyTheButtonShakesAndNothingIsPaid(string presses, string button, string key, string value)
 	{
-		using Device phone = Player.with("40.0", 0);
-		phone.farms(("Wheat", 0, 2, 3, 0));
+		using Device phone = new Device().with("40.0", 0).farms(("Wheat", 0, 2, 3, 0));
 		string output = phone.play(new[] { "wait 1" }.Concat(presses.Split(';'))
 			.Concat(new[] { "wait 0.05", "show " + button, "wait 0.5", "show " + button }).ToArray());
 
-		string[][] shown = Player.shownAll(output, button).Select(l => l.Split(' ')).ToArray();
+		string[][] shown = Device.shown(output, button).Select(l => l.Split(' ')).ToArray();
 		Assert.Equal(("active", "active", shown[0][2]), (shown[0][0], shown[1][0], shown[1][2]));
 		Assert.NotEqual(shown[0][1], shown[1][1]);
 		Assert.InRange(float.Parse(phone.saved("money_value"), System.Globalization.CultureInfo.InvariantCulture), 40, 60);
@@ -66,7 +62,7 @@ public class ShopTests
 	[Fact]
 	public void aBoughtDecorationIsPlacedRotatedAndFencesBecomeCornersAndCrossings()
 	{
-		using Device phone = Player.with("100.0", 1);
+		using Device phone = new Device().with("100.0", 1);
 		string[] place = { "press MainMenuButton", "wait 1", "press Decorations/decor0/Button", "wait 1", "tap 4 4", "wait 0.5" }, yes = { "press Yes", "wait 2" };
 		string output = phone.play(new[] { "wait 1", "press MainMenuButton", "wait 1", "press DecorationsTab", "wait 0.5", "press BuyNewDecor", "wait 1", "show",
 			"press NewCropDialog/Close", "wait 1" }.Concat(place.Skip(2)).Concat(new[] { "press Rotate", "press Rotate", "show Arrow" }).Concat(yes)
@@ -78,18 +74,18 @@ public class ShopTests
 		var screens = Device.screens(output);
 		Assert.Equal(("New decoration", "Fence"), (screens[0]["Canvas/NewCropDialog/Title"], screens[0]["Canvas/NewCropDialog/Text"]));
 		Assert.Equal("Place ($100)", screens[0]["Canvas/MainMenu/DecorationsPage/Viewport/Decorations/decor0/Button/Text"]);
-		Assert.Contains("mesh CornerFence", Player.shownAll(output, "Arrow")[0]);
+		Assert.Contains("mesh CornerFence", Device.shown(output, "Arrow")[0]);
 		Assert.Equal("$97.5K", screens.Last(s => s.Count > 0)["Canvas/MoneyDialog/Text"]);
-		Assert.StartsWith("active (4.00, 0.00, 4.00) mesh CornerFence angle 0", Player.shown(output, "decor0"));
-		Assert.StartsWith("active (6.00, 0.00, 4.00) mesh CrossingFence angle 0", Player.shown(output, "decor1"));
-		Assert.StartsWith("active (5.00, 0.00, 4.00) mesh Decor1 angle 90", Player.shown(output, "decor2"));
+		Assert.StartsWith("active (4.00, 0.00, 4.00) mesh CornerFence angle 0", Device.shown(output, "decor0").Last());
+		Assert.StartsWith("active (6.00, 0.00, 4.00) mesh CrossingFence angle 0", Device.shown(output, "decor1").Last());
+		Assert.StartsWith("active (5.00, 0.00, 4.00) mesh Decor1 angle 90", Device.shown(output, "decor2").Last());
 		Assert.Equal(new[] { "3", "2", "6", "Hay bale", "90" }, new[] { "decorAmount", "decorsFenceIndex0", "decorsFenceIndex1", "decorsCrop2", "decorsAngle2" }.Select(phone.saved));
 	}
 
 	[Fact]
 	public void specialBuildingsUnlockKindsLengthenOfflineTimeAndASiloOpensTheirPage()
 	{
-		using Device phone = Player.with("100.0", 1);
+		using Device phone = new Device().with("100.0", 1);
 		string output = phone.play("wait 1", "press MainMenuButton", "wait 1", "press SpecialBuildingsTab", "wait 0.5", "press special_building2/Button", "wait 0.5",
 			"press special_building4/Button", "wait 0.5", "press special_building5/Button", "wait 0.5", "show", "show UpgradeCentre2", "show Sillo1", "show Level0", "show Level1",
 			"press UpgradesTab", "wait 0.5", "press Trees", "wait 0.5", "show", "press MainMenu/Close", "wait 1", "show MainMenu", "tap -3 6", "wait 2", "show");
@@ -99,9 +95,9 @@ public class ShopTests
 		Assert.Equal(("1", "First 5 trees available.", "Upgrade ($450K)"), (screens[0][special + "2/AmountText"], screens[0][special + "2/ExplanationText"], screens[0][special + "2/Button/Text"]));
 		Assert.Equal(("2", "Maximum offline time: 6 hours"), (screens[0][special + "4/AmountText"], screens[0][special + "4/ExplanationText"]));
 		Assert.Equal("2", screens[0][special + "5/AmountText"]);
-		Assert.Equal(new[] { "active", "active", "inactive", "active" }, new[] { "UpgradeCentre2", "Sillo1", "Level0", "Level1" }.Select(o => Player.shown(output, o).Split(' ')[0]));
+		Assert.Equal(new[] { "active", "active", "inactive", "active" }, new[] { "UpgradeCentre2", "Sillo1", "Level0", "Level1" }.Select(o => Device.shown(output, o).Last().Split(' ')[0]));
 		Assert.Equal("Buy new tree ($4.5K)", screens[5][list + "BuyNewEntity/Text"]);
-		Assert.StartsWith("inactive", Player.shown(output, "MainMenu"));
+		Assert.StartsWith("inactive", Device.shown(output, "MainMenu").Last());
 		Assert.Equal("Special buildings", screens.Last()["Canvas/MainMenu/SpecialBuildingsPage/Title"]);
 		Assert.Equal(new[] { "1", "1", "1" }, new[] { "specialBuildingIndex2", "silloIndex", "houseIndex" }.Select(phone.saved));
 	}
@@ -109,12 +105,8 @@ public class ShopTests
 	[Fact]
 	public void statisticsCountMoneyBoostFarmsDecorationsAndAnimals()
 	{
-		using Device phone = Player.with("1.0", 0, "animalsIndex");
-		phone.save("total_money_value", "12.5");
-		phone.save("total_money_mul", "2");
-		phone.save("locationIndex", "1");
-		phone.farms(("Chicken", 3, 2, 3, 1), ("Wheat", 0, 4, 3, 0));
-		phone.fence(5, 5, 0, 0);
+		using Device phone = new Device().with("1.0", 0, ("animalsIndex", "1"), ("total_money_value", "12.5"), ("total_money_mul", "2"), ("locationIndex", "1"))
+			.farms(("Chicken", 3, 2, 3, 1), ("Wheat", 0, 4, 3, 0)).fence(5, 5, 0, 0);
 		var screen = Device.screen(phone.play("wait 1", "press More", "wait 1", "show"));
 
 		string page = "Canvas/MoreDialog/StatisticsPage/";

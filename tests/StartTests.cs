@@ -16,8 +16,7 @@ public class StartTests
 	[Fact]
 	public void moneyGrowsEachSecondByTheFarmsProfitsTimesTheLocationMultiplier()
 	{
-		using Device phone = SessionTests.farmer(("money_value", "100.0"), ("locationIndex", "1"), ("farmAmount", "2"),
-			("farmsEntity1", "s:Wheat"), ("farmsEntityOrder1", "0"), ("farmsPosition_X1", "4"), ("farmsPosition_Z1", "3"));
+		using Device phone = new Device().with("100.0", 0, ("locationIndex", "1")).farms(("Wheat", 0, 2, 3, 0), ("Wheat", 0, 4, 3, 0));
 		var screens = Device.screens(phone.play("wait 1.1", "show", "wait 2", "show"));
 		Assert.Equal("$6 / s", screens[0]["Canvas/MoneyDialog/ProfitText"]);
 		Assert.Equal("$106", screens[0]["Canvas/MoneyDialog/Text"]);
