@@ -91,7 +91,7 @@ public class FarmTests
 		string[] place = { "press Build/entity0/Button", "wait 1", "tap 2 3", "wait 0.5", "press Yes", "wait 2", "press MainMenuButton", "wait 1", "show" };
 		string output = phone.play(new[] { "wait 1", "press MainMenuButton", "wait 1", "show" }.Concat(place).Concat(place.Select(c => c == "tap 2 3" ? "tap 4 3" : c))
 			.Concat(new[] { "press UpgradesTab", "wait 0.5", "show", "press Upgrades/entity0/Button", "wait 0.5", "show", "press MainMenu/Close", "wait 1" })
-			.Concat(tapAndPress(2, 3)).Append("show").Concat(tapAndPress(2, 3, "Upgrade")).Append("show").ToArray());
+			.Concat(tapAndPress(2, 3)).Append("show").Concat(new[] { "press Upgrade", "wait 0.5", "show" }).ToArray());
 
 		var screens = Device.screens(output);
 		Assert.Equal(new[] { "Place ($150)", "Place ($187)", "Place ($234)" }, screens.Take(3).Select(s => s["Canvas/MainMenu/BuildPage/Viewport/Build/entity0/Button/Text"]));

@@ -50,7 +50,7 @@ public class ServicesTests
 		.Concat(presses("ResetTab", "ResetPage/Reset")).Append("show").Concat(presses("ResetDialog/Cancel", "MoreDialog/Close", "MainMenuButton")).Append("show")
 		.Concat(new[] { "Bushes", "Trees", "Animals", "Crops" }.SelectMany(o => presses("BuildPage/" + o).Append("show")))
 		.Concat(presses("UpgradesTab")).Concat(new[] { "Bushes", "Trees", "Animals", "Crops" }.SelectMany(o => presses("UpgradesPage/" + o).Append("show")))
-		.Concat(presses("BuyNewEntity")).Append("show").Concat(presses("NewCropDialog/Close", "DecorationsTab", "BuyNewDecor")).Append("show")
+		.Concat(presses("BuyNewEntity")).Append("show").Concat(presses("NewCropDialog/Close", "DecorationsTab")).Append("show").Concat(presses("BuyNewDecor")).Append("show")
 		.Concat(presses("NewCropDialog/Close", "SpecialBuildingsTab", "MainMenu/Locations")).Append("show")
 		.Concat(presses("LocationsDialog/Close", "BuildTab", "Build/entity0/Button")).Concat(new[] { "tap 0 -6", "wait 1", "show" })
 		.Concat(presses("ConfirmPositionDialog/Cancel")).Concat(new[] { "tap 2 2", "wait 1" }).Concat(presses("Delete")).Append("show")
@@ -78,6 +78,8 @@ public class ServicesTests
 			Assert.Equal(strings["statistics"], shown[1]["Canvas/MoreDialog/Title"]);
 			Assert.Equal(strings["to_build"] + " - " + strings["crops"], shown[5]["Canvas/MainMenu/BuildPage/Title"]);
 			Assert.Equal(strings["chicken"], shown[8]["Canvas/MainMenu/BuildPage/Viewport/Build/entity0/Name"]);
+			Assert.Equal(strings["fence"], shown[15]["Canvas/MainMenu/DecorationsPage/Viewport/Decorations/decor0/Name"]);
+			Assert.Equal(strings["united_states"] + " (1x)", shown[17]["Canvas/LocationsDialog/Previous/Viewport/Locations/location0/Text"]);
 			Assert.Equal(strings["fence"], shown[count - 1]["Canvas/ObjectDialog/Title"]);
 		}
 		Assert.Equal("8", phone.saved("language"));

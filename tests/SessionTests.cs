@@ -79,7 +79,7 @@ public class SessionTests
 	public void boostTimeLeftAtQuitPaysDoubleWhileAwayAndGoesOnAfter(int boost, string earned, bool running)
 	{
 		using Device phone = new Device().with("150.0", 0, ("boostTimeIndex", boost.ToString()), ("lastoffline", ago(500))).farms(("Wheat", 0, 2, 3, 0));
-		string output = phone.play("wait 1", "show");
+		string output = phone.play("wait 2", "show");
 		Assert.Contains("You earned " + earned + " while", output);
 		Assert.Equal(running, Device.screen(output).TryGetValue("Canvas/BoostIcon/Time", out string left) && left.StartsWith("6:"));
 	}

@@ -62,10 +62,10 @@ public class ShopTests
 	[Fact]
 	public void aBoughtDecorationIsPlacedRotatedAndFencesBecomeCornersAndCrossings()
 	{
-		using Device phone = new Device().with("100.0", 1);
+		using Device phone = new Device().with("4.0", 1, ("animalsIndex", "1"));
 		string[] place = { "press MainMenuButton", "wait 1", "press Decorations/decor0/Button", "wait 1", "tap 4 4", "wait 0.5" }, yes = { "press Yes", "wait 2" };
-		string output = phone.play(new[] { "wait 1", "press MainMenuButton", "wait 1", "press DecorationsTab", "wait 0.5", "press BuyNewDecor", "wait 1", "show",
-			"press NewCropDialog/Close", "wait 1" }.Concat(place.Skip(2)).Concat(new[] { "press Rotate", "press Rotate", "show Arrow" }).Concat(yes)
+		string output = phone.play(new[] { "wait 1", "press MainMenuButton", "wait 1", "press Animals", "wait 0.5", "press Build/entity0/Button", "wait 0.5", "press DecorationsTab",
+			"wait 0.5", "press BuyNewDecor", "wait 1", "show", "press Share", "press NewCropDialog/Close", "wait 1" }.Concat(place.Skip(2)).Concat(new[] { "press Rotate", "press Rotate", "show Arrow" }).Concat(yes)
 			.Concat(place.Select(c => c == "tap 4 4" ? "tap 6 4" : c)).Concat(Enumerable.Repeat("press Rotate", 6)).Concat(yes)
 			.Concat(new[] { "press MainMenuButton", "wait 1", "press BuyNewDecor", "wait 1", "press NewCropDialog/Close", "wait 1" })
 			.Concat(place.Skip(2).Select(c => c == "tap 4 4" ? "tap 5 4" : c.Replace("decor0", "decor1"))).Append("press Rotate").Concat(yes)
@@ -74,8 +74,9 @@ public class ShopTests
 		var screens = Device.screens(output);
 		Assert.Equal(("New decoration", "Fence"), (screens[0]["Canvas/NewCropDialog/Title"], screens[0]["Canvas/NewCropDialog/Text"]));
 		Assert.Equal("Place ($100)", screens[0]["Canvas/MainMenu/DecorationsPage/Viewport/Decorations/decor0/Button/Text"]);
+		Assert.Contains("OpenURL: mailto:?subject=Just%20unlocked%20a%20new%20decoration", output);
 		Assert.Contains("mesh CornerFence", Device.shown(output, "Arrow")[0]);
-		Assert.Equal("$97.5K", screens.Last(s => s.Count > 0)["Canvas/MoneyDialog/Text"]);
+		Assert.Equal("$1.5K", screens.Last(s => s.Count > 0)["Canvas/MoneyDialog/Text"]);
 		Assert.StartsWith("active (4.00, 0.00, 4.00) mesh CornerFence angle 0", Device.shown(output, "decor0").Last());
 		Assert.StartsWith("active (6.00, 0.00, 4.00) mesh CrossingFence angle 0", Device.shown(output, "decor1").Last());
 		Assert.StartsWith("active (5.00, 0.00, 4.00) mesh Decor1 angle 90", Device.shown(output, "decor2").Last());

@@ -50,17 +50,22 @@ public class WorldTests
 	[Fact]
 	public void animalsWanderCarsDriveTheGroundFollowsAndPensShareAFence()
 	{
-		using Device phone = new Device().with("150.0", 0, ("animalsIndex", "1")).farms(("Chicken", 3, 2, -2, 0), ("Chicken", 3, 3, -2, 0));
-		string output = phone.play(new[] { "wait 1", "show Fence", "show Cars/car-45", "wait 1", "show Cars/car-45" }.Concat(repeat(60, "wait 1", "show farm0/entity0", "show Generator"))
+		using Device phone = new Device();
+		string[] cars = Enumerable.Range(0, 13).Select(i => "show Cars/car" + (7 * i - 45)).ToArray();
+		string driving = phone.play(new[] { "wait 0.07" }.Concat(cars).Append("wait 1").Concat(cars).ToArray());
+		string output = phone.with("150.0", 0, ("animalsIndex", "1")).farms(("Chicken", 3, 2, -2, 0), ("Chicken", 3, 3, -2, 0)).play(new[] { "wait 1", "show Fence" }.Concat(repeat(60, "wait 1", "show farm0/entity0", "show Generator"))
 			.Concat(new[] { "wait 0.1", "show Generator" }).Concat(repeat(4, "drag 100 100 1000 1800")).Concat(new[] { "wait 1", "show Ground(Clone)", "show" }).ToArray());
 		string[] fences = Device.shown(output, "farm0/Fence").Concat(Device.shown(output, "farm1/Fence")).ToArray();
 		Assert.Equal(8, fences.Length);
 		Assert.All(fences, f => Assert.Equal(f.StartsWith("active"), position(f)[0] != 2.5f));
 
-		float[][] cars = Device.shown(output, "Cars/car-45").Select(position).ToArray();
-		Assert.Equal(new[] { -39.55f, -40.45f, -39.55f, -40.45f }, cars.Select(c => c[2]));
-		Assert.Equal(3f, cars[2][0] - cars[0][0], 2);
-		Assert.Equal(-3f, cars[3][0] - cars[1][0], 2);
+		foreach (float[][] car in cars.Select(c => Device.shown(driving, c.Substring(5)).Select(position).ToArray()))
+		{
+			Assert.Equal(new[] { -39.55f, -40.45f, -39.55f, -40.45f }, car.Select(c => c[2]));
+			Assert.All(car.Take(2), c => Assert.InRange(c[0], -46.1f, 39.1f));
+			Assert.Equal(3f, Math.IEEERemainder(car[2][0] - car[0][0], 91), 2);
+			Assert.Equal(-3f, Math.IEEERemainder(car[3][0] - car[1][0], 91), 2);
+		}
 
 		float[][] chicken = Device.shown(output, "farm0/entity0").Select(position).ToArray();
 		Assert.True(chicken.Select(c => (c[0], c[2])).Distinct().Count() > 20);
