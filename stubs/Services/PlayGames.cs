@@ -30,16 +30,15 @@ namespace GooglePlayGames
 		public static PlayGamesPlatform Instance => instance ??= new PlayGamesPlatform();
 		readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 		public ILocalUser localUser => user;
-		bool savedGames;
-		public ISavedGameClient SavedGame => savedGames ? this : null;
+		public ISavedGameClient SavedGame => this;
 
-		static string path => (Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.prefs") + ".games";
+		static string path => UnityEngine.PlayerPrefs.path + ".games";
 		readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 		readonly Dictionary<string, long> scores = new Dictionary<string, long>();
-		readonly Dictionary<string, (string description, byte[] data)> saves = new Dictionary<string, (string, byte[])>();
+		readonly Dictionary<string, byte[]> saves = new Dictionary<string, byte[]>();
 		bool loaded;
 
-		public static void InitializeInstance(PlayGamesClientConfiguration configuration) => Instance.savedGames = configuration.savedGames;
+		public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
 
 		public static PlayGamesPlatform Activate() => (PlayGamesPlatform)(UnityEngine.Social.Active = Instance);
 
@@ -61,7 +60,7 @@ namespace GooglePlayGames
 					else if (f[0] == "score")
 						scores[f[1]] = long.Parse(f[2]);
 					else if (f[0] == "save")
-						saves[f[1]] = (f[2], Convert.FromBase64String(f[3]));
+						saves[f[1]] = Convert.FromBase64String(f[2]);
 		}
 
 		void write()
@@ -72,7 +71,7 @@ namespace GooglePlayGames
 			foreach (var s in scores)
 				lines.Add("score\t" + s.Key + "\t" + s.Value);
 			foreach (var s in saves)
-				lines.Add("save\t" + s.Key + "\t" + s.Value.description + "\t" + Convert.ToBase64String(s.Value.data));
+				lines.Add("save\t" + s.Key + "\t" + Convert.ToBase64String(s.Value));
 			File.WriteAllLines(path, lines);
 		}
 
@@ -114,33 +113,29 @@ namespace GooglePlayGames
 				Console.WriteLine(s.Key + ": " + s.Value);
 		}
 
-		SavedGameRequestStatus status(bool open) => !user.authenticated ? SavedGameRequestStatus.AuthenticationError : open ? SavedGameRequestStatus.Success : SavedGameRequestStatus.BadInputError;
+		SavedGameRequestStatus status => user.authenticated ? SavedGameRequestStatus.Success : SavedGameRequestStatus.AuthenticationError;
 
 		public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
 		{
 			load();
-			saves.TryGetValue(filename, out var kept);
-			callback(status(true), new SavedGameMetadata { Filename = filename, Description = kept.description, IsOpen = user.authenticated });
+			callback(status, new SavedGameMetadata { Filename = filename });
 		}
 
 		public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
 		{
-			SavedGameRequestStatus result = status(metadata.IsOpen);
-			if (result != SavedGameRequestStatus.Success)
+			SavedGameRequestStatus result = status;
+			if (result == SavedGameRequestStatus.Success)
 			{
-				callback(result, metadata);
-				return;
+				saves[((SavedGameMetadata)metadata).Filename] = updatedBinaryData;
+				write();
 			}
-			string description = updateForMetadata.UpdatedDescription ?? metadata.Description;
-			saves[metadata.Filename] = (description, updatedBinaryData);
-			write();
-			callback(result, new SavedGameMetadata { Filename = metadata.Filename, Description = description });
+			callback(result, metadata);
 		}
 
 		public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
 		{
-			SavedGameRequestStatus result = status(metadata.IsOpen);
-			completedCallback(result, result == SavedGameRequestStatus.Success && saves.TryGetValue(metadata.Filename, out var kept) ? kept.data : new byte[0]);
+			SavedGameRequestStatus result = status;
+			completedCallback(result, result == SavedGameRequestStatus.Success && saves.TryGetValue(((SavedGameMetadata)metadata).Filename, out byte[] kept) ? kept : new byte[0]);
 		}
 	}
 }
@@ -153,44 +148,31 @@ namespace GooglePlayGames.BasicApi
 
 	public class PlayGamesClientConfiguration
 	{
-		internal bool savedGames;
-
 		public class Builder
 		{
-			readonly PlayGamesClientConfiguration configuration = new PlayGamesClientConfiguration();
-			public Builder EnableSavedGames() { configuration.savedGames = true; return this; }
-			public PlayGamesClientConfiguration Build() => configuration;
+			public Builder EnableSavedGames() => this;
+			public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration();
 		}
 	}
 }
 
 namespace GooglePlayGames.BasicApi.SavedGame
 {
-	public enum SavedGameRequestStatus { Success, AuthenticationError, BadInputError }
+	public enum SavedGameRequestStatus { Success, AuthenticationError }
 
-	public interface ISavedGameMetadata
-	{
-		string Filename { get; }
-		string Description { get; }
-		bool IsOpen { get; }
-	}
+	public interface ISavedGameMetadata { }
 
 	class SavedGameMetadata : ISavedGameMetadata
 	{
 		public string Filename { get; set; }
-		public string Description { get; set; }
-		public bool IsOpen { get; set; }
 	}
 
 	public struct SavedGameMetadataUpdate
 	{
-		public string UpdatedDescription { get; private set; }
-
 		public class Builder
 		{
-			string description;
-			public Builder WithUpdatedDescription(string description) { this.description = description; return this; }
-			public SavedGameMetadataUpdate Build() => new SavedGameMetadataUpdate { UpdatedDescription = description };
+			public Builder WithUpdatedDescription(string description) => this;
+			public SavedGameMetadataUpdate Build() => new SavedGameMetadataUpdate();
 		}
 	}
 

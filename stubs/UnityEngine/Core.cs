@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Engine.instantiate(original, parent, true, position, rotation);
 		public static void Destroy(Object obj) { if (obj != null) Engine.pendingDestroy.Add(obj); }
 		public static Object[] FindObjectsOfType(Type type) => Engine.findAll(type);
-		public static T[] FindObjectsOfType<T>() where T : Object => (T[])Engine.findAll(typeof(T));
 	}
 
 	public sealed class GameObject : Object
@@ -93,7 +92,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject?.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; }
-		public bool CompareTag(string t) => gameObject.tag == t;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public void SendMessage(string methodName, object value)
 		{
@@ -104,13 +102,8 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		bool _enabled = true;
-		public bool enabled
-		{
-			get => _enabled;
-			set { if (_enabled == value) return; _enabled = value; if (this is MonoBehaviour s && gameObject != null) Engine.enableChanged(s); }
-		}
-		public bool isActiveAndEnabled => _enabled && gameObject != null && gameObject.activeInHierarchy;
+		public bool enabled = true;
+		internal bool isActiveAndEnabled => enabled && gameObject != null && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour

@@ -92,17 +92,6 @@ namespace UnityEngine
 			if (!s.on && s.isActiveAndEnabled && !s.destroyed) { s.on = true; message(s, "OnEnable"); }
 		}
 
-		static void sleep(MonoBehaviour s)
-		{
-			if (s.on) { s.on = false; message(s, "OnDisable"); }
-		}
-
-		internal static void enableChanged(MonoBehaviour s)
-		{
-			if (loading || !s.gameObject.activeInHierarchy) return;
-			if (s.enabled) wake(s); else sleep(s);
-		}
-
 		internal static void refresh(GameObject g)
 		{
 			if (loading) return;
@@ -117,7 +106,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour s && !s.destroyed)
 				{
 					if (act) wake(s);
-					else { sleep(s); stopCoroutines(s); }
+					else { s.on = false; stopCoroutines(s); }
 				}
 			List<Transform> ch = g.transform._children;
 			for (int i = 0; i < ch.Count; i++) apply(ch[i].gameObject, act);
@@ -263,7 +252,7 @@ namespace UnityEngine
 				}
 				else if (o is Component c && !(c is Transform))
 				{
-					if (c is MonoBehaviour s) { sleep(s); stopCoroutines(s); }
+					if (c is MonoBehaviour s) { s.on = false; stopCoroutines(s); }
 					c.destroyed = true;
 					c.gameObject.components.Remove(c);
 				}

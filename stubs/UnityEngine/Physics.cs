@@ -15,14 +15,14 @@ namespace UnityEngine
 				foreach (Camera c in Engine.cameras)
 				{
 					if (c.destroyed || !c.isActiveAndEnabled) continue;
-					if (c.CompareTag("MainCamera")) return c;
+					if (c.tag == "MainCamera") return c;
 					first ??= c;
 				}
 				return first;
 			}
 		}
 
-		float pixelsPerUnit(float distance) => Screen.height / (2 * distance * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2));
+		float pixelsPerUnit(float distance) => Screen.height / (2 * distance * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2));
 
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
@@ -50,14 +50,13 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) => origin + direction * distance;
+		internal Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Collider collider;
+		internal Collider collider;
 		public Transform transform => collider?.transform;
 	}
 
@@ -70,7 +69,7 @@ namespace UnityEngine
 	{
 		public Vector3 center, size = Vector3.one;
 
-		public Bounds bounds
+		internal Bounds bounds
 		{
 			get
 			{
@@ -92,7 +91,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public Collider collider { get; }
+		internal Collider collider { get; }
 		internal Collision(Collider other) { collider = other; }
 		public Transform transform => collider.transform;
 		public GameObject gameObject => collider.gameObject;
@@ -103,7 +102,7 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hit)
 		{
 			hit = default;
-			float best = Mathf.Infinity, bestVolume = 0;
+			float best = float.PositiveInfinity, bestVolume = 0;
 			foreach (BoxCollider c in Engine.colliders)
 			{
 				if (c.destroyed || !c.enabled || !c.gameObject.activeInHierarchy) continue;
@@ -113,7 +112,7 @@ namespace UnityEngine
 				if (t == best && hit.collider != null && volume >= bestVolume) continue;
 				best = t;
 				bestVolume = volume;
-				hit = new RaycastHit { point = ray.GetPoint(t), collider = c };
+				hit = new RaycastHit { point = ray.origin + ray.direction * t, collider = c };
 			}
 			return hit.collider != null;
 		}

@@ -12,7 +12,7 @@ namespace UnityEngine
 		internal static double now;
 		public static float time => (float)now;
 		public static float deltaTime { get; private set; }
-		public static int frameCount { get; private set; }
+		internal static int frameCount { get; private set; }
 
 		internal static void advance(float dt)
 		{
@@ -26,7 +26,7 @@ namespace UnityEngine
 	{
 		public static void Log(object message) => Console.Error.WriteLine(message);
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-		public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
+		internal static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
 	}
 
 	public static class Screen

@@ -31,15 +31,15 @@ namespace UnityEngine
 			set => lr = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 lossyScale => _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls);
+		internal Vector3 lossyScale => _parent == null ? ls : Vector3.Scale(_parent.lossyScale, ls);
 		public Vector3 forward => rotation * Vector3.forward;
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			p = localPosition + lr * Vector3.Scale(ls, p);
 			return _parent == null ? p : _parent.TransformPoint(p);
 		}
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if (_parent != null) p = _parent.InverseTransformPoint(p);
 			p = Quaternion.Inverse(lr) * (p - localPosition);
@@ -111,7 +111,7 @@ namespace UnityEngine
 			get
 			{
 				Rect r = parentRect;
-				Vector2 lo = r.min + Vector2.Scale(r.size, anchorMin), hi = r.min + Vector2.Scale(r.size, anchorMax);
+				Vector2 lo = r.position + Vector2.Scale(r.size, anchorMin), hi = r.position + Vector2.Scale(r.size, anchorMax);
 				return lo + Vector2.Scale(hi - lo, pivot);
 			}
 		}

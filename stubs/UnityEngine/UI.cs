@@ -30,7 +30,7 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-		public void Invoke(T0 arg0) => invoke(d => ((UnityAction<T0>)d)(arg0));
+		internal void Invoke(T0 arg0) => invoke(d => ((UnityAction<T0>)d)(arg0));
 	}
 }
 
@@ -51,7 +51,7 @@ namespace UnityEngine.EventSystems
 			get
 			{
 				if (active != null && active.isActiveAndEnabled) return active;
-				foreach (EventSystem e in Object.FindObjectsOfType<EventSystem>()) if (e.enabled) return active = e;
+				foreach (EventSystem e in Object.FindObjectsOfType(typeof(EventSystem))) if (e.enabled) return active = e;
 				return active = new GameObject("EventSystem").AddComponent<EventSystem>();
 			}
 		}
@@ -60,15 +60,12 @@ namespace UnityEngine.EventSystems
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { }
 	}
 
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem) { }
-	}
+	public class BaseEventData { }
 
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+		public PointerEventData(EventSystem eventSystem) { }
 	}
 
 	public struct RaycastResult
