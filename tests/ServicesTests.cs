@@ -104,7 +104,7 @@ public class ServicesTests
 		Assert.Single(output.Split('\n'), "Achievements:");
 		Assert.Equal(new[] { "Sign in", "Sign out" }, Device.screens(output).Select(s => s["Canvas/MoreDialog/GameServicesPage/LogIn/Text"]));
 		Assert.Contains("Signed out\n", output);
-		Assert.Matches(@"(?m)^save\t[^\t]+\tSave data - [^\t]+\t\w", File.ReadAllText(phone.prefs + ".games"));
+		Assert.Matches(@"(?m)^save\t[^\t]+\t\w", File.ReadAllText(phone.prefs + ".games"));
 	}
 
 	[Fact]

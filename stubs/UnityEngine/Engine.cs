@@ -276,7 +276,7 @@ namespace UnityEngine
 			var dying = new HashSet<Object>(pendingDestroy);
 			var live = new List<(BoxCollider c, Bounds b, bool r)>();
 			foreach (BoxCollider c in colliders)
-				if (c.enabled && !c.destroyed && c.gameObject.activeInHierarchy && !doomed(c.transform, dying))
+				if (!c.destroyed && c.gameObject.activeInHierarchy && !doomed(c.transform, dying))
 					live.Add((c, c.bounds, c.gameObject.components.Any(x => x is MonoBehaviour s && has(s, "OnCollisionEnter"))));
 			live.Sort((a, b) => a.b.min.x.CompareTo(b.b.min.x));
 			var now = new HashSet<long>();

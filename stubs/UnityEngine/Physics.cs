@@ -60,10 +60,7 @@ namespace UnityEngine
 		public Transform transform => collider?.transform;
 	}
 
-	public class Collider : Component
-	{
-		public bool enabled = true;
-	}
+	public class Collider : Component { }
 
 	public class BoxCollider : Collider
 	{
@@ -105,7 +102,7 @@ namespace UnityEngine
 			float best = float.PositiveInfinity, bestVolume = 0;
 			foreach (BoxCollider c in Engine.colliders)
 			{
-				if (c.destroyed || !c.enabled || !c.gameObject.activeInHierarchy) continue;
+				if (c.destroyed || !c.gameObject.activeInHierarchy) continue;
 				Bounds b = c.bounds;
 				if (!enter(ray, b, out float t) || t > best) continue;
 				float volume = b.size.x * b.size.y * b.size.z;
