@@ -499,7 +499,6 @@ public class UIActivity : MonoBehaviour
 	public void onCollectClick()
 	{
 		playClickSound();
-		showWelcomeBackDialog = false;
 		StartCoroutine(moveRectTransform(welcomeBackDialog, welcomeBackMenuClosed, mainMenuSpeed, false));
 		OfflineActivity.Instance.addProfits(OfflineActivity.offlineEarned);
 		StartCoroutine(moveRectTransform(moneyDialog, moneyDialogShowed, mainMenuSpeed, true));
