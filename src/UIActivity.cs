@@ -498,7 +498,10 @@ public class UIActivity : MonoBehaviour
 
 	public void onCollectClick()
 	{
+		if (!showWelcomeBackDialog)
+			return;
 		playClickSound();
+		showWelcomeBackDialog = false;
 		StartCoroutine(moveRectTransform(welcomeBackDialog, welcomeBackMenuClosed, mainMenuSpeed, false));
 		OfflineActivity.Instance.addProfits(OfflineActivity.offlineEarned);
 		StartCoroutine(moveRectTransform(moneyDialog, moneyDialogShowed, mainMenuSpeed, true));
@@ -508,7 +511,8 @@ public class UIActivity : MonoBehaviour
 
 	public void onRedoubleClick()
 	{
-		AdActivity.Instance.showDoubleAd(EventSystem.current.currentSelectedGameObject);
+		if (showWelcomeBackDialog)
+			AdActivity.Instance.showDoubleAd(EventSystem.current.currentSelectedGameObject);
 	}
 
 	public void onCloseNewCropClick()

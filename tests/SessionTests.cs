@@ -53,8 +53,9 @@ public class SessionTests
 	public void aPlayerAwayGetsTheWelcomeBackDialogAndCanDoubleTheEarnings()
 	{
 		using Device phone = new Device().with("150.0", 0, ("lastoffline", ago(3600))).farms(("Wheat", 0, 2, 3, 0));
-		string output = phone.play("wait 1", "show", "press Redouble", "wait 5", "show");
+		string output = phone.play("wait 1", "show", "press Redouble", "press Redouble", "press Collect", "press Collect", "wait 5", "show");
 		var screens = Device.screens(output);
+		Assert.Single(output.Split('\n'), line => line.StartsWith("Ad shown"));
 		Assert.Contains("Canvas/WelcomeBackDialog/Text: You were gone for 1 hour. \n\nYou earned $7.2K while you were gone.", output);
 		Assert.False(screens[0].ContainsKey("Canvas/MoneyDialog/Text"));
 		Assert.Equal("$14.5K", screens[1]["Canvas/MoneyDialog/Text"]);
