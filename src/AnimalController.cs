@@ -63,7 +63,7 @@ public class AnimalController : MonoBehaviour {
 	/// also sets the bob phase, and it is reset before pause so the next walk starts at zero.
 	/// </summary>
 	private IEnumerator walk() {
-		while (walkTimeCounter < getMaxWalkTime()) {
+		while (walkTimeCounter < walkTime) {
 			walkTimeCounter += Time.deltaTime;
 			animal.walk(charController, transform, speed * Time.deltaTime * 0.01f, walkTimeCounter, parentTransform);
 			yield return null;

@@ -14,8 +14,7 @@ public class CropTesting : MonoBehaviour {
     public List<GameObject> crops;
     public static Animal chicken, pig, cow, sheep, turkey, rabbit, goat, horse, bee, deer, llama, donkey, tortoise, bull, penguin, zebra, ostrich, camel, bison, giraffe;
     /// <summary>
-    /// This list is static and only ever appended to, so each setAnimals call adds another twenty
-    /// entries.
+    /// This list is static, so setAnimals empties it before it adds the twenty animals.
     /// </summary>
     public static List<Animal> animals = new List<Animal>();
 
@@ -69,6 +68,7 @@ public class CropTesting : MonoBehaviour {
     }
 
     public void setAnimals() {
+        animals.Clear();
         chicken = new Chicken("Chicken", 4, chickenAnimalMovement);
         pig = new DefaultAnimal("Pig");
         cow = new DefaultAnimal("Cow");

@@ -86,6 +86,7 @@ public class EntityActivity : MonoBehaviour {
     }
 
     private void setItems() {
+	    crops.Clear(); trees.Clear(); bushes.Clear(); animals.Clear(); locations.Clear(); decors.Clear();
 	    //crops
 		wheat = new Crop("Wheat");
 	    carrot = new Crop("Carrot");

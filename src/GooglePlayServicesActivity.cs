@@ -4,6 +4,7 @@ using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using System.Collections;
+using System.Globalization;
 using UnityEngine.UI;
 
 public class GooglePlayServicesActivity : MonoBehaviour
@@ -388,6 +389,7 @@ public class GooglePlayServicesActivity : MonoBehaviour
             decorObject.position = decorPosition;
             decorObject.index = i;
             decorObject.decor = tempDecor;
+            decorObject.angle = angle;
 
             if (decorObject.decor.name.Equals(EntityActivity.fence.name))
             {
@@ -395,12 +397,12 @@ public class GooglePlayServicesActivity : MonoBehaviour
                 if (decorObject.fenceIndex == 0 || decorObject.fenceIndex == 1)
                 {
                     decorObject.decor.decorPrefab = EntityActivity.Instance.decorGameObjects[0];
-                    decorObject.decor.decorPrefab.transform.eulerAngles = new Vector3(0, MainActivity.fenceIndex * 90, 0);
+                    decorObject.decor.decorPrefab.transform.eulerAngles = new Vector3(0, decorObject.fenceIndex * 90, 0);
                 }
                 else if (decorObject.fenceIndex > 1 && decorObject.fenceIndex <= 5)
                 {
                     decorObject.decor.decorPrefab = EntityActivity.Instance.cornerFence;
-                    decorObject.decor.decorPrefab.transform.eulerAngles = new Vector3(0, (MainActivity.fenceIndex - 2) * 90, 0);
+                    decorObject.decor.decorPrefab.transform.eulerAngles = new Vector3(0, (decorObject.fenceIndex - 2) * 90, 0);
                 }
                 else if (decorObject.fenceIndex == 6)
                 {
@@ -433,11 +435,11 @@ public class GooglePlayServicesActivity : MonoBehaviour
                 string data = string.Empty;
 
                 //write money
-                data += MainActivity.money.getValue() + "|";
+                data += MainActivity.money.getValue().ToString(CultureInfo.InvariantCulture) + "|";
                 data += (int)MainActivity.money.getMultiplier() + "|";
 
                 //write totalMoney
-                data += MainActivity.totalMoney.getValue() + "|";
+                data += MainActivity.totalMoney.getValue().ToString(CultureInfo.InvariantCulture) + "|";
                 data += (int)MainActivity.totalMoney.getMultiplier() + "|";
 
                 //write entity counts
@@ -482,16 +484,16 @@ public class GooglePlayServicesActivity : MonoBehaviour
 
                 for (int i = 0; i < MainActivity.farmObjects.Count; i++)
                 {
-                    data += MainActivity.farmObjects[i].position.x + "|";
-                    data += MainActivity.farmObjects[i].position.z + "|";
+                    data += MainActivity.farmObjects[i].position.x.ToString(CultureInfo.InvariantCulture) + "|";
+                    data += MainActivity.farmObjects[i].position.z.ToString(CultureInfo.InvariantCulture) + "|";
                     data += MainActivity.farmObjects[i].upgradeIndex + "|";
                     data += MainActivity.farmObjects[i].entity.name + "|";
                     data += MainActivity.farmObjects[i].entity.entityOrder + "|";
                 }
                 for (int i = 0; i < MainActivity.decorObjects.Count; i++)
                 {
-                    data += MainActivity.decorObjects[i].position.x + "|";
-                    data += MainActivity.decorObjects[i].position.z + "|";
+                    data += MainActivity.decorObjects[i].position.x.ToString(CultureInfo.InvariantCulture) + "|";
+                    data += MainActivity.decorObjects[i].position.z.ToString(CultureInfo.InvariantCulture) + "|";
                     data += MainActivity.decorObjects[i].decor.name + "|";
                     data += MainActivity.decorObjects[i].angle + "|";
                     if (MainActivity.decorObjects[i].decor.name.Equals(EntityActivity.fence.name))
@@ -624,7 +626,7 @@ public class GooglePlayServicesActivity : MonoBehaviour
 
     private static float getFloat(int index)
     {
-        return float.Parse(saveData[index]);
+        return float.Parse(saveData[index], CultureInfo.InvariantCulture);
     }
 
     private static bool getBool(int index)

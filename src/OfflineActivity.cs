@@ -274,6 +274,7 @@ public class OfflineActivity : MonoBehaviour
             fO.position = positon;
             fO.index = a;
             fO.decor = decor;
+            fO.angle = PlayerPrefs.GetInt("decorsAngle" + a);
 
             // Checks if decoration object has fence's data.
             if (fO.decor.name.Equals(EntityActivity.fence.name))
@@ -283,12 +284,12 @@ public class OfflineActivity : MonoBehaviour
                 if (fO.fenceIndex == 0 || fO.fenceIndex == 1)
                 {
                     fO.decor.decorPrefab = EntityActivity.Instance.decorGameObjects[0];
-                    fO.decor.decorPrefab.transform.eulerAngles = new Vector3(0, MainActivity.fenceIndex * 90, 0);
+                    fO.decor.decorPrefab.transform.eulerAngles = new Vector3(0, fO.fenceIndex * 90, 0);
                 }
                 else if (fO.fenceIndex > 1 && fO.fenceIndex <= 5)
                 {
                     fO.decor.decorPrefab = EntityActivity.Instance.cornerFence;
-                    fO.decor.decorPrefab.transform.eulerAngles = new Vector3(0, (MainActivity.fenceIndex - 2) * 90, 0);
+                    fO.decor.decorPrefab.transform.eulerAngles = new Vector3(0, (fO.fenceIndex - 2) * 90, 0);
                 }
                 else if (fO.fenceIndex == 6)
                 {
@@ -411,10 +412,12 @@ public class OfflineActivity : MonoBehaviour
 
         // Calculates the money if video ads was not showing
         if (!AdActivity.boostVideoActive && !AdActivity.giftVideoActive && !AdActivity.doubleVideoActive)
+        {
             offlineEarned = totalMoney(time, boostActiveTime);
 
-        if (offlineEarned.isGreaterThen(0) && time > 20)
-            videoFinished = true;
+            if (offlineEarned.isGreaterThen(0) && time > 20)
+                videoFinished = true;
+        }
 
         UIActivity.Instance.moneyDialog.gameObject.SetActive(true);
         UIActivity.setAnchoredPosition(UIActivity.Instance.moneyDialog, UIActivity.moneyDialogShowed);

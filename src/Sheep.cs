@@ -14,9 +14,9 @@ public class Sheep : Animal {
 	
 	public override void walk(CharacterController charController, Transform transform, float speed, float walkCounter, Transform parentTransform) {
 		charController.Move(transform.TransformDirection(Vector3.back) * speed);
-		// Yaw is set to 12 times sin(1.5 t) each frame, so while walking the heading sways within
-		// 12 degrees of 0, overriding the angle set by the turn step.
-		transform.eulerAngles = new Vector3(transform.eulerAngles.x, 12f * Mathf.Sin(1.5f * walkCounter), transform.eulerAngles.z);
+		// Yaw moves by this frame's change of 12 times sin(1.5 t), so while walking the heading
+		// sways within 12 degrees of the angle set by the turn step.
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y + 12f * (Mathf.Sin(1.5f * walkCounter) - Mathf.Sin(1.5f * (walkCounter - Time.deltaTime))), transform.eulerAngles.z);
 		// Height is written last, replacing what Move produced with base height plus a one-sided
 		// bob.
 		transform.position = new Vector3(transform.position.x, getGameObjectHeight() + Mathf.Abs(getAnimalMovement().jumpHeight * Mathf.Sin(getAnimalMovement().jumpFrequency * walkCounter)), transform.position.z);

@@ -114,17 +114,19 @@ public class ServicesTests
 		phone.play("wait 1");
 		File.Delete(phone.prefs);
 		Assert.False(Device.screen(phone.play("wait 1", "show")).ContainsKey("Canvas/SavedGamesDialog/Text"));
-		phone.with("5.0", 4).farms(("Wheat", 0, 2, 2, 0));
+		phone.with("5.0", 4).farms(("Wheat", 0, 2, 2, 0)).fence(4, 4, 0, 90);
 		phone.play("wait 1");
 		foreach (string answer in new[] { "No", "Yes" })
 		{
 			File.Delete(phone.prefs);
-			var screens = Device.screens(phone.play("wait 1", "show", "press SavedGamesDialog/" + answer, "wait 1", "show", "show farm0"));
+			string output = phone.play("wait 1", "show", "press SavedGamesDialog/" + answer, "wait 1", "show", "show farm0", "show decor0");
+			var screens = Device.screens(output);
 			Assert.Equal("A save game is available containing $5T money and 1 farmland.", screens[0]["Canvas/SavedGamesDialog/Text"]);
 			Assert.Equal("$150", screens[0]["Canvas/MoneyDialog/Text"]);
 			Assert.Equal(answer == "Yes" ? "$5T" : "$150", screens[1]["Canvas/MoneyDialog/Text"]);
 			Assert.False(screens[1].ContainsKey("Canvas/Tutorial/FirstDialog/Title"));
 			Assert.Equal(answer == "Yes" ? "1" : "0", phone.saved("farmAmount"));
+			Assert.Equal(answer == "Yes", output.Contains("decor0 active (4.00, 0.00, 4.00) mesh Decor0 angle 90 "));
 		}
 	}
 }

@@ -53,7 +53,7 @@ public class WorldTests
 		using Device phone = new Device();
 		string[] cars = Enumerable.Range(0, 13).Select(i => "show Cars/car" + (7 * i - 45)).ToArray();
 		string driving = phone.play(new[] { "wait 0.07" }.Concat(cars).Append("wait 1").Concat(cars).ToArray());
-		string output = phone.with("150.0", 0, ("animalsIndex", "1")).farms(("Chicken", 3, 2, -2, 0), ("Chicken", 3, 3, -2, 0)).play(new[] { "wait 1", "show Fence" }.Concat(repeat(60, "wait 1", "show farm0/entity0", "show Generator"))
+		string output = phone.with("150.0", 0, ("animalsIndex", "1")).farms(("Chicken", 3, 2, -2, 0), ("Chicken", 3, 3, -2, 0), ("Sheep", 3, 8, -2, 0)).play(new[] { "wait 1", "show Fence" }.Concat(repeat(60, "wait 1", "show farm0/entity0", "show farm2/entity0", "show Generator"))
 			.Concat(new[] { "wait 0.1", "show Generator" }).Concat(repeat(4, "drag 100 100 1000 1800")).Concat(new[] { "wait 1", "show Ground(Clone)", "show" }).ToArray());
 		string[] fences = Device.shown(output, "farm0/Fence").Concat(Device.shown(output, "farm1/Fence")).ToArray();
 		Assert.Equal(8, fences.Length);
@@ -72,6 +72,11 @@ public class WorldTests
 		Assert.All(chicken, c => Assert.True(Math.Min(Math.Abs(c[0] - 2), Math.Abs(c[0] - 3)) < 0.7 && Math.Abs(c[2] + 2) < 0.7, string.Join(", ", c)));
 		Assert.Contains(Enumerable.Range(1, chicken.Length - 1), i => Math.Abs(chicken[i][0] - chicken[i - 1][0]) + Math.Abs(chicken[i][2] - chicken[i - 1][2]) > 0.3f
 			&& Math.Abs(chicken[i][0] - 2) + Math.Abs(chicken[i][2] + 2) < 0.1f);
+		// Walks last from the least to the most walk time (2 to 6 s for a chicken), and a sheep walks on the heading it turned to.
+		string moves = string.Concat(Enumerable.Range(1, chicken.Length - 1).Select(i => chicken[i][0] != chicken[i - 1][0] || chicken[i][2] != chicken[i - 1][2] ? 'm' : '.'));
+		Assert.Matches(@"\.m{2,4}\.", moves);
+		string[] sheep = Device.shown(output, "farm2/entity0");
+		Assert.Contains(Enumerable.Range(1, sheep.Length - 1), i => position(sheep[i])[2] != position(sheep[i - 1])[2] && Math.Abs(int.Parse(Regex.Match(sheep[i], @"angle (\d+)").Groups[1].Value) - 180) < 150);
 
 		Assert.Equal(new[] { "1.00", "1.01" }, Device.shown(output, "Generator").Select(g => position(g)[1].ToString("F2", CultureInfo.InvariantCulture)).Distinct().OrderBy(y => y));
 		float[][] ground = Device.shown(output, "Ground(Clone)").Select(position).ToArray();
