@@ -76,7 +76,7 @@ public class BoostActivity : MonoBehaviour
 					if (boostIsActive) {
 						boostTimeIndex--;
 						setBoostSlider ();
-						int boostIndex = (int)(endingBoostIndex * (float)boostAmount);
+						int boostIndex = (int)(endingBoostIndex * boostAmount);
 						if (boostTimeIndex == boostIndex) {
 							StartCoroutine (UIActivity.scaleButton (boostIcon));
 							showRestartDialog ();
@@ -89,7 +89,7 @@ public class BoostActivity : MonoBehaviour
 					if (giftIsActive) {
 						giftTimeIndex--;
 						setGiftSlider ();
-						int giftIndex = (int)(endingGiftIndex * (float)giftActiveTime);
+						int giftIndex = (int)(endingGiftIndex * giftActiveTime);
 						if (giftTimeIndex == giftIndex) {
 							StartCoroutine (UIActivity.scaleButton (giftIcon));
 						}
@@ -98,11 +98,11 @@ public class BoostActivity : MonoBehaviour
 						}
 					}
 				}
-				if (boostIsActive && boostTimeIndex <= endingBoostIndex * (float)boostAmount) {
+				if (boostIsActive && boostTimeIndex <= endingBoostIndex * boostAmount) {
 					boostIcon.GetComponent<CanvasGroup> ().alpha = Mathf.Abs (Mathf.Sin (Time.time * 3f)) + 0.2f;
 					restartDialog.transform.localScale = Vector3.one * (Mathf.Abs (Mathf.Sin (Time.time * 3f) * 0.06f) + 1f);
 				}
-				if (giftIsActive && giftTimeIndex <= endingGiftIndex * (float)giftActiveTime) {
+				if (giftIsActive && giftTimeIndex <= endingGiftIndex * giftActiveTime) {
 					UIActivity.setImageColorAlpha (giftIcon, Mathf.Abs (Mathf.Sin (Time.time * 3f)) + 0.2f);
 				}
 			}
@@ -139,7 +139,7 @@ public class BoostActivity : MonoBehaviour
 
 	void setBoostSlider ()
 	{
-		boostSlider.fillAmount = ((float)boostTimeIndex / (float)boostAmount);
+		boostSlider.fillAmount = ((float)boostTimeIndex / boostAmount);
 
 		int minutes = Mathf.FloorToInt ((float)boostTimeIndex / 60);
 		int seconds = Mathf.FloorToInt (boostTimeIndex - minutes * 60);
@@ -148,7 +148,7 @@ public class BoostActivity : MonoBehaviour
 	}
 	void setGiftSlider ()
 	{
-		giftSlider.fillAmount = ((float)giftTimeIndex / (float)giftActiveTime);
+		giftSlider.fillAmount = ((float)giftTimeIndex / giftActiveTime);
 	}
 
 	public void onStartBoostClick()

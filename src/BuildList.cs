@@ -111,7 +111,7 @@ public class BuildList : MonoBehaviour
 
 		if (itemCount == 0)
 		{
-			GameObject notAvailableText = ((GameObject) Instantiate(notAvailableTextPrefab, transform.parent));
+			GameObject notAvailableText = Instantiate(notAvailableTextPrefab, transform.parent);
 			notAvailableText.name = "Text";
 			notAvailableText.GetComponent<Text>().text = MainActivity.UppercaseFirst(LanguageActivity.getString("nothing_available"));
 		}

@@ -69,7 +69,7 @@ public class FarmObject : BlockObject {
 	}
 	
 	public void setProfit() {
-		profit = entity.profit.multiply((long) (upgradeIndex + 1));
+		profit = entity.profit.multiply(upgradeIndex + 1);
 	}
 
 	public static int getEntityFarmAmount(Entity entity) {
@@ -91,7 +91,7 @@ public class FarmObject : BlockObject {
 		Number entityMultiplier = Number.pow(3,entity.entityOrder);
 
 		//if there's a farm with the same entity, increase the upgrade cost
-		upgradeCost = startValue.multiply(indexMultiplier).multiply((long) getEntityFarmAmount(entity)).multiply(entityMultiplier);
+		upgradeCost = startValue.multiply(indexMultiplier).multiply(getEntityFarmAmount(entity)).multiply(entityMultiplier);
 	}
 	
 	//override to add things to the farm's object

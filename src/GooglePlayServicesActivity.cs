@@ -340,7 +340,7 @@ public class GooglePlayServicesActivity : MonoBehaviour
 
                 Animal animal = (Animal)entity;
                 entityObject = Instantiate(animal.getAnimalFarmBase().getFarmBase(), LevelManager.clickPosition, Quaternion.identity);
-                MainActivity.Instance.initiateAnimalFarm(entityObject, (Animal)entity);
+                MainActivity.Instance.initiateAnimalFarm(entityObject, animal);
             }
 
             Vector3 position = new Vector3(xFarm, 0, zFarm);
@@ -375,7 +375,7 @@ public class GooglePlayServicesActivity : MonoBehaviour
 
             GameObject prefab = tempDecor.decorPrefab;
             Vector3 decorPosition = new Vector3(xDecor, 0, zDecor);
-            GameObject decorObject1 = (GameObject)Instantiate(prefab, decorPosition, prefab.transform.rotation);
+            GameObject decorObject1 = Instantiate(prefab, decorPosition, prefab.transform.rotation);
             decorObject1.transform.eulerAngles = new Vector3(0, angle, 0);
             decorObject1.name = "decor" + i;
             decorObject1.AddComponent<DecorObject>();

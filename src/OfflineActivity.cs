@@ -330,7 +330,7 @@ public class OfflineActivity : MonoBehaviour
                 entity = EntityActivity.animals.Find(Animal => Animal.name == PlayerPrefs.GetString("farmsEntity" + a));
                 Animal animal = (Animal)entity;
                 farmObject = GameObject.Instantiate(animal.getAnimalFarmBase().getFarmBase(), LevelManager.clickPosition, Quaternion.identity);
-                MainActivity.Instance.initiateAnimalFarm(farmObject, (Animal)entity);
+                MainActivity.Instance.initiateAnimalFarm(farmObject, animal);
             }
 
             Vector3 positon = new Vector3(PlayerPrefs.GetInt("farmsPosition_X" + a), 0, PlayerPrefs.GetInt("farmsPosition_Z" + a));

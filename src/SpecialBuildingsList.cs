@@ -65,7 +65,7 @@ public class SpecialBuildingsList : MonoBehaviour
 
 		for (int i = 0; i < itemCount; i++)
 		{
-			GameObject newItem = Instantiate(itemPrefab) as GameObject;
+			GameObject newItem = Instantiate(itemPrefab);
 			newItem.name = "special_building" + i;
 
 			newItem.GetComponent<ListItem>().index = i;

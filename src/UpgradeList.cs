@@ -102,7 +102,7 @@ public class UpgradeList : MonoBehaviour
 
 		for (int i = 0; i < itemCount; i++)
 		{
-			GameObject newItem = Instantiate(itemPrefab) as GameObject;
+			GameObject newItem = Instantiate(itemPrefab);
 			newItem.name = "entity" + i;
 			newItem.transform.SetParent(transform, false);
 
@@ -133,7 +133,7 @@ public class UpgradeList : MonoBehaviour
 			rectTransform.anchoredPosition = new Vector2(0, y);
 		}
 
-		GameObject lastItem = Instantiate(lastItemPrefab) as GameObject;
+		GameObject lastItem = Instantiate(lastItemPrefab);
 		lastItem.name = "BuyNewEntity";
 		lastItem.transform.SetParent(gameObject.transform, false);
 
