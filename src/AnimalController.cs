@@ -100,8 +100,7 @@ public class AnimalController : MonoBehaviour {
 			float speed = Random.Range(0.5f, 3f);
 			
 			while (progress < 1f) {
-				float _tmpAngle = Mathf.LerpAngle(beginAngle, angle, progress);
-				transform.eulerAngles = new Vector3(0f, _tmpAngle, 0f);
+				transform.eulerAngles = new Vector3(0f, Mathf.LerpAngle(beginAngle, angle, progress), 0f);
 				progress += Time.deltaTime * speed;
 				yield return null;
 			}

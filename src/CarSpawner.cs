@@ -21,33 +21,31 @@ public class CarSpawner : MonoBehaviour {
 
     void spawnCars() {
         for (int i = -45; i < 45; i += 7) {
-            GameObject carPrefab_ = carPrefabs[Random.Range(0, carPrefabs.Count)];
-            GameObject spawned = Instantiate(carPrefab_, carsParent.transform);
+            GameObject spawned = Instantiate(carPrefabs[Random.Range(0, carPrefabs.Count)], carsParent.transform);
             // Integer Random.Range excludes its maximum, so the jitter is only -1 or 0.
             int randomOffset = Random.Range(-1, 1);
             spawned.transform.position = new Vector3(i + randomOffset, 0, -39.55f);
             spawned.transform.eulerAngles = new Vector3(0, 90, 0);
 
-            GameObject particleSpawned = Instantiate(particlePrefab, spawned.transform);
+            Instantiate(particlePrefab, spawned.transform);
 
             spawned.name = "car" + i;
 
-            Car carComponent = spawned.AddComponent<Car>();
+            spawned.AddComponent<Car>();
         }
 
         for (int i = -45; i < 45; i += 7) {
-            GameObject carPrefab_ = carPrefabs[Random.Range(0, carPrefabs.Count)];
-            GameObject spawned = Instantiate(carPrefab_, carsParent.transform);
+            GameObject spawned = Instantiate(carPrefabs[Random.Range(0, carPrefabs.Count)], carsParent.transform);
             int randomOffset = Random.Range(-1, 1);
             // This lane sits 0.9 units from the first one in z and faces the opposite way.
             spawned.transform.position = new Vector3(i + randomOffset, 0, -40.45f);
             spawned.transform.eulerAngles = new Vector3(0, -90, 0);
 
-            GameObject particleSpawned = Instantiate(particlePrefab, spawned.transform);
+            Instantiate(particlePrefab, spawned.transform);
 
             spawned.name = "car" + i;
 
-            Car carComponent = spawned.AddComponent<Car>();
+            spawned.AddComponent<Car>();
         }
     }
 

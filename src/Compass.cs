@@ -63,7 +63,6 @@ public class Compass : MonoBehaviour {
     public void onCompassButton() {
         if (!UIActivity.focussingFarm && !UIActivity.viewingFarm) {
             UIActivity.Instance.playClickSound();
-            float originalFOV = (Camera.main.fieldOfView);
             // The camera goes to the negated offset, so camera position plus deltaCameraPosition
             // lands on the world origin.
             StartCoroutine(MainActivity.moveGameObject(Camera.main.gameObject, Vector3.zero - MainActivity.deltaCameraPosition));

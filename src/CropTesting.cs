@@ -155,7 +155,7 @@ public class CropTesting : MonoBehaviour {
         for (int a = 0; a < trees.Count; a++) {
            
                 // Only the child for the current stage is copied, at x = -9 and z = 2 - 2a.
-                GameObject newFarm = Instantiate(trees[a].transform.GetChild(stage).gameObject, new Vector3(-9, 0, 2 - 2 * a), Quaternion.identity, treesParent);
+                Instantiate(trees[a].transform.GetChild(stage).gameObject, new Vector3(-9, 0, 2 - 2 * a), Quaternion.identity, treesParent);
             
         }
     }
@@ -171,7 +171,7 @@ public class CropTesting : MonoBehaviour {
         for (int a = 0; a < bushes.Count; a++) {
 
             // Bushes use the same stage child, one column further out at x = -11.
-            GameObject newFarm = Instantiate(bushes[a].transform.GetChild(stage).gameObject, new Vector3(-11, 0, 2 - 2 * a), Quaternion.identity, bushesParent);
+            Instantiate(bushes[a].transform.GetChild(stage).gameObject, new Vector3(-11, 0, 2 - 2 * a), Quaternion.identity, bushesParent);
 
         }
     }

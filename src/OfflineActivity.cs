@@ -355,15 +355,13 @@ public class OfflineActivity : MonoBehaviour
         // Gets the time while being offline.
         string temp = PlayerPrefs.GetString("lastoffline");
         
-        DateTime org = DateTime.Now;
+        DateTime startDate = DateTime.Now;
+        startDate = startDate.ToUniversalTime();
 
-        DateTime startDate1 = org;
-        startDate1 = startDate1.ToUniversalTime();
+        DateTime endDate = new DateTime(0).ToUniversalTime();
+        TimeSpan diffResult = startDate - endDate;
 
-        DateTime endDate1 = new DateTime(0).ToUniversalTime();
-        TimeSpan diffResult1 = startDate1 - endDate1;
-
-        double currentSeconds = diffResult1.TotalSeconds;
+        double currentSeconds = diffResult.TotalSeconds;
         double lastSeconds = currentSeconds;
         if (!string.IsNullOrEmpty(temp))
             lastSeconds = Convert.ToDouble(temp);
@@ -487,8 +485,7 @@ public class OfflineActivity : MonoBehaviour
     private Number totalMoney(int time, int boostActiveTime)
     {
         Number num = MainActivity.totalProfitsPerSecond.multiply(time);
-        Number Doubles = num.multiply(EntityActivity.locations[MainActivity.locationIndex].multiplier).add(MainActivity.totalProfitsPerSecond.multiply(boostActiveTime)).multiply(1);
-        return Doubles;
+        return num.multiply(EntityActivity.locations[MainActivity.locationIndex].multiplier).add(MainActivity.totalProfitsPerSecond.multiply(boostActiveTime)).multiply(1);
     }
 
     //=========================================================================================

@@ -76,7 +76,6 @@ public class SpecialBuildingsList : MonoBehaviour
 					onUpgradeUpgradeCentre(newItem);
 				});
 				UpgradeCentreButtons[i] = button.gameObject;
-				Text title = getTitleText(newItem);
 			}
 
 			newItem.transform.SetParent(gameObject.transform, false);
