@@ -140,10 +140,10 @@ public class AnimalController : MonoBehaviour {
 				// is ignored.
 				for (int i = 0; i < MainActivity.farmObjects.Count; i++) {
 					if (MainActivity.farmObjects[i].entity is Animal && MainActivity.farmObjects[i].gameObject.activeSelf) {
-						float _dis = Vector3.Distance(new Vector3(MainActivity.farmObjects[i].position.x, 0, MainActivity.farmObjects[i].position.z), new Vector3(transform.position.x, 0, transform.position.z));
-						distances.Add(_dis);
+						float distance = Vector3.Distance(new Vector3(MainActivity.farmObjects[i].position.x, 0, MainActivity.farmObjects[i].position.z), new Vector3(transform.position.x, 0, transform.position.z));
+						distances.Add(distance);
 					
-						if (_dis < animal.getMaxDistance()) {
+						if (distance < animal.getMaxDistance()) {
 							shouldResetPosition = false;
 						}
 					}

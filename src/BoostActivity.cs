@@ -217,14 +217,14 @@ public class BoostActivity : MonoBehaviour
 
 	void setGiftButtonText()
 	{
-		Text val = giftButton.transform.Find ("Text").GetComponent<Text> ();
-		val.text = "+$" + giftAmount.ToString () + " gift";
+		Text text = giftButton.transform.Find ("Text").GetComponent<Text> ();
+		text.text = "+$" + giftAmount.ToString () + " gift";
 	}
 
 	void setGiftDialogText()
 	{
-		Text val = giftDialog.transform.Find ("MoneyText").GetComponent<Text> ();
-		val.text = "$" + giftAmount.ToString ();
+		Text text = giftDialog.transform.Find ("MoneyText").GetComponent<Text> ();
+		text.text = "$" + giftAmount.ToString ();
 	}
 
 	void setGiftAmount()

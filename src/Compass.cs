@@ -20,9 +20,9 @@ public class Compass : MonoBehaviour {
     Vector3 northDirection = new Vector3(0, 0, 45);
 
     /// <summary>
-    /// time accumulates frame time, and time_ is the check interval in seconds.
+    /// time accumulates frame time until it reaches checkInterval, in seconds.
     /// </summary>
-    float time = 0, time_ = 0.5f;
+    float time = 0, checkInterval = 0.5f;
 
     public static Compass Instance;
 
@@ -36,7 +36,7 @@ public class Compass : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         time += Time.deltaTime;
-        if (time >= time_) {
+        if (time >= checkInterval) {
             time = 0;
             targetPosition = Camera.main.transform.position + MainActivity.deltaCameraPosition;
             if (Vector3.Distance(targetPosition, house.position) > 10) {

@@ -371,24 +371,24 @@ public class GooglePlayServicesActivity : MonoBehaviour
                 startIndex += 1;
             }
 
-            Decor tempDecor = EntityActivity.decors.Find(Decor => Decor.name == decorName);
+            Decor decor = EntityActivity.decors.Find(Decor => Decor.name == decorName);
 
-            GameObject prefab = tempDecor.decorPrefab;
+            GameObject prefab = decor.decorPrefab;
             Vector3 decorPosition = new Vector3(xDecor, 0, zDecor);
-            GameObject decorObject1 = Instantiate(prefab, decorPosition, prefab.transform.rotation);
-            decorObject1.transform.eulerAngles = new Vector3(0, angle, 0);
-            decorObject1.name = "decor" + i;
-            decorObject1.AddComponent<DecorObject>();
-            MainActivity.addBoxCollider(decorObject1);
-            decorObject1.tag = "Farm";
+            GameObject prefabClone = Instantiate(prefab, decorPosition, prefab.transform.rotation);
+            prefabClone.transform.eulerAngles = new Vector3(0, angle, 0);
+            prefabClone.name = "decor" + i;
+            prefabClone.AddComponent<DecorObject>();
+            MainActivity.addBoxCollider(prefabClone);
+            prefabClone.tag = "Farm";
 
 
-            DecorObject decorObject = decorObject1.GetComponent<DecorObject>();
+            DecorObject decorObject = prefabClone.GetComponent<DecorObject>();
             MainActivity.decorObjects.Add(decorObject);
 
             decorObject.position = decorPosition;
             decorObject.index = i;
-            decorObject.decor = tempDecor;
+            decorObject.decor = decor;
             decorObject.angle = angle;
 
             if (decorObject.decor.name.Equals(EntityActivity.fence.name))
@@ -410,7 +410,7 @@ public class GooglePlayServicesActivity : MonoBehaviour
                     decorObject.decor.decorPrefab.transform.eulerAngles = new Vector3(0, 0, 0);
                 }
 
-                decorObject1.GetComponent<MeshFilter>().mesh = EntityActivity.fence.decorPrefab.GetComponent<MeshFilter>().sharedMesh;
+                prefabClone.GetComponent<MeshFilter>().mesh = EntityActivity.fence.decorPrefab.GetComponent<MeshFilter>().sharedMesh;
             }
         }
 

@@ -178,11 +178,11 @@ public class LevelManager : MonoBehaviour
 			{
 				FarmObject[] farmObjects = FindObjectsOfType(typeof(FarmObject)) as FarmObject[];
 
-				foreach (FarmObject temp in farmObjects)
+				foreach (FarmObject farm in farmObjects)
 				{
-					if (temp.entity is Animal)
+					if (farm.entity is Animal)
 					{
-						foreach (Transform child in temp.gameObject.transform)
+						foreach (Transform child in farm.gameObject.transform)
 						{
 							if (child.tag == "Fence")
 							{

@@ -279,20 +279,20 @@ public class MainActivity : MonoBehaviour {
 
 	void placeDecor(Decor decor, Vector3 position) {
 		Transform arrow = LevelManager.Instance.arrowObj.transform;
-		GameObject decorObject = Instantiate(decor.decorPrefab, position, arrow.rotation);
+		GameObject prefabClone = Instantiate(decor.decorPrefab, position, arrow.rotation);
 		if (decor == EntityActivity.fence) {
-			decorObject.GetComponent<MeshFilter>().mesh = getFencePiece().GetComponent<MeshFilter>().sharedMesh;
+			prefabClone.GetComponent<MeshFilter>().mesh = getFencePiece().GetComponent<MeshFilter>().sharedMesh;
 		}
-		decorObject.name = "decor" + decorObjects.Count;
-		DecorObject dO = decorObject.AddComponent<DecorObject>();
-		addBoxCollider(decorObject);
-		decorObject.tag = "Farm";
-		dO.position = position;
-		dO.index = decorObjects.Count;
-		dO.decor = decor;
-		dO.angle = Mathf.RoundToInt(arrow.eulerAngles.y);
-		dO.fenceIndex = fenceIndex;
-		decorObjects.Add(dO);
+		prefabClone.name = "decor" + decorObjects.Count;
+		DecorObject decorObject = prefabClone.AddComponent<DecorObject>();
+		addBoxCollider(prefabClone);
+		prefabClone.tag = "Farm";
+		decorObject.position = position;
+		decorObject.index = decorObjects.Count;
+		decorObject.decor = decor;
+		decorObject.angle = Mathf.RoundToInt(arrow.eulerAngles.y);
+		decorObject.fenceIndex = fenceIndex;
+		decorObjects.Add(decorObject);
 		StartCoroutine(setParticler(position));
 		GooglePlayServicesActivity.checkDecorAchievemens();
 	}

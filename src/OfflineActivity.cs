@@ -268,33 +268,33 @@ public class OfflineActivity : MonoBehaviour
             MainActivity.addBoxCollider(prefabClone);
             prefabClone.tag = "Farm";
 
-            DecorObject fO = prefabClone.GetComponent<DecorObject>();
-            MainActivity.decorObjects.Add(fO);
+            DecorObject decorObject = prefabClone.GetComponent<DecorObject>();
+            MainActivity.decorObjects.Add(decorObject);
 
-            fO.position = positon;
-            fO.index = a;
-            fO.decor = decor;
-            fO.angle = PlayerPrefs.GetInt("decorsAngle" + a);
+            decorObject.position = positon;
+            decorObject.index = a;
+            decorObject.decor = decor;
+            decorObject.angle = PlayerPrefs.GetInt("decorsAngle" + a);
 
             // Checks if decoration object has fence's data.
-            if (fO.decor.name.Equals(EntityActivity.fence.name))
+            if (decorObject.decor.name.Equals(EntityActivity.fence.name))
             {
-                fO.fenceIndex = PlayerPrefs.GetInt("decorsFenceIndex" + a);
+                decorObject.fenceIndex = PlayerPrefs.GetInt("decorsFenceIndex" + a);
                 
-                if (fO.fenceIndex == 0 || fO.fenceIndex == 1)
+                if (decorObject.fenceIndex == 0 || decorObject.fenceIndex == 1)
                 {
-                    fO.decor.decorPrefab = EntityActivity.Instance.decorGameObjects[0];
-                    fO.decor.decorPrefab.transform.eulerAngles = new Vector3(0, fO.fenceIndex * 90, 0);
+                    decorObject.decor.decorPrefab = EntityActivity.Instance.decorGameObjects[0];
+                    decorObject.decor.decorPrefab.transform.eulerAngles = new Vector3(0, decorObject.fenceIndex * 90, 0);
                 }
-                else if (fO.fenceIndex > 1 && fO.fenceIndex <= 5)
+                else if (decorObject.fenceIndex > 1 && decorObject.fenceIndex <= 5)
                 {
-                    fO.decor.decorPrefab = EntityActivity.Instance.cornerFence;
-                    fO.decor.decorPrefab.transform.eulerAngles = new Vector3(0, (fO.fenceIndex - 2) * 90, 0);
+                    decorObject.decor.decorPrefab = EntityActivity.Instance.cornerFence;
+                    decorObject.decor.decorPrefab.transform.eulerAngles = new Vector3(0, (decorObject.fenceIndex - 2) * 90, 0);
                 }
-                else if (fO.fenceIndex == 6)
+                else if (decorObject.fenceIndex == 6)
                 {
-                    fO.decor.decorPrefab = EntityActivity.Instance.crossingFence;
-                    fO.decor.decorPrefab.transform.eulerAngles = new Vector3(0, 0, 0);
+                    decorObject.decor.decorPrefab = EntityActivity.Instance.crossingFence;
+                    decorObject.decor.decorPrefab.transform.eulerAngles = new Vector3(0, 0, 0);
                 }
                 
                 prefabClone.GetComponent<MeshFilter>().mesh = EntityActivity.fence.decorPrefab.GetComponent<MeshFilter>().sharedMesh;
@@ -353,7 +353,7 @@ public class OfflineActivity : MonoBehaviour
         MainActivity.Instance.setFlagObject();
 
         // Gets the time while being offline.
-        string temp = PlayerPrefs.GetString("lastoffline");
+        string lastOffline = PlayerPrefs.GetString("lastoffline");
         
         DateTime startDate = DateTime.Now;
         startDate = startDate.ToUniversalTime();
@@ -363,8 +363,8 @@ public class OfflineActivity : MonoBehaviour
 
         double currentSeconds = diffResult.TotalSeconds;
         double lastSeconds = currentSeconds;
-        if (!string.IsNullOrEmpty(temp))
-            lastSeconds = Convert.ToDouble(temp);
+        if (!string.IsNullOrEmpty(lastOffline))
+            lastSeconds = Convert.ToDouble(lastOffline);
         double totalOffline = currentSeconds - lastSeconds;
 
         timeDifference = (int)totalOffline;
