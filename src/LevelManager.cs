@@ -130,7 +130,7 @@ public class LevelManager : MonoBehaviour
 		if (!UIActivity.Instance.mainMenu.activeSelf)
 		{
 			StartCoroutine(UIActivity.moveRectTransform(UIActivity.Instance.mainMenu, UIActivity.mainMenuShowed, 3.5f));
-			StartCoroutine(UIActivity.moveRectTransform(UIActivity.Instance.mainMenuButton, UIActivity.mainMenuButtonClosed, 2.5f, false));
+			StartCoroutine(UIActivity.moveRectTransform(UIActivity.Instance.mainMenuButton, UIActivity.mainMenuButtonClosed, UIActivity.mainMenuSpeed, false));
 		}
 
 		UIActivity.Instance.onNewPageClick(3);
