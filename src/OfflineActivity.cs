@@ -406,7 +406,7 @@ public class OfflineActivity : MonoBehaviour
             BoostActivity.boostTimeIndex = remainingBoostActiveTime;
         }
 
-        bool videoFinished = false;
+        bool showWelcomeBack = false;
 
         // Calculates the money if video ads was not showing
         if (!AdActivity.boostVideoActive && !AdActivity.giftVideoActive && !AdActivity.doubleVideoActive)
@@ -414,7 +414,7 @@ public class OfflineActivity : MonoBehaviour
             offlineEarned = totalMoney(time, boostActiveTime);
 
             if (offlineEarned.isGreaterThen(0) && time > 20)
-                videoFinished = true;
+                showWelcomeBack = true;
         }
 
         UIActivity.Instance.moneyDialog.gameObject.SetActive(true);
@@ -423,7 +423,7 @@ public class OfflineActivity : MonoBehaviour
         UIActivity.setAnchoredPosition(UIActivity.Instance.mainMenuButton, UIActivity.mainMenuButtonShowed);
 
         // Start dialog if user was offline for over 20 seconds.
-        if (videoFinished)
+        if (showWelcomeBack)
         {
             // Closes money dialog and main menu button.
             UIActivity.Instance.moneyDialog.gameObject.SetActive(false);
